@@ -1,0 +1,66 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class RotImage : MonoBehaviour
+{
+    [SerializeField]
+    public Image image = null;
+    public bool _status { get; set; }
+    public char _side { get; set; }
+
+    private Color temp;
+
+    private void Start()
+	{
+        // The side letter is the text after the first underscore in the image name, e.g. "img_s"
+        // gives 's'; a multi-character part throws.
+        _side = System.Convert.ToChar(image.name.Split('_')[1]);
+        _status = true;
+        temp = image.GetComponent<Image>().color;
+    }
+	
+	public void ControlImage()
+	{
+        // A seat with no matching toggle is always shown fully opaque.
+        GameObject someToggle = GameObject.Find("Toggle_" + GlobalData.playersSide[_side]);
+
+        if (someToggle != null)
+        {
+            // _status avoids rewriting the colour when the toggle state has not changed.
+            if (someToggle.GetComponent<Toggle>().isOn && !_status)
+            {
+                temp.a = 1f;
+                image.GetComponent<Image>().color = temp;
+                _status = true;
+            }
+            else if (!someToggle.GetComponent<Toggle>().isOn && _status)
+            {
+                temp.a = 0;
+                image.GetComponent<Image>().color = temp;
+                _status = false;
+            }
+        }
+        else
+        {
+            temp.a = 1f;
+            image.GetComponent<Image>().color = temp;
+            _status = true;
+        }
+	}
+
+    public void SetAlpha(bool on)
+    {
+        if (on)
+        {
+            temp.a = 1f;
+            _status = true;
+        }
+        else
+        {
+            temp.a = 0;
+            _status = false;
+        }
+
+        image.GetComponent<Image>().color = temp;
+    }
+}
