@@ -27,7 +27,7 @@ public class RecordLocal
 	// Десереализация записей
 	public void DeserializeRecords()
 	{
-		FileStream file = new FileStream(_path, FileMode.Open);
+		FileStream file = new FileStream(_path, FileMode.OpenOrCreate);
 		try
 		{
 			records = (Node[])formatter.Deserialize(file);
@@ -105,6 +105,7 @@ public class RecordLocal
 				if(i == 0 || records[i - 1].GetPoints() >= node.GetPoints())
 				{
 					records[i] = node;
+					position = i;
 					GlobalData.in10 = true;
 					return records;
 				}
