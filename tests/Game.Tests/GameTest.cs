@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -30,7 +31,15 @@ public abstract class GameTest : IDisposable
                     f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
                 }
             }
-            type.TypeInitializer?.Invoke(null, null);
+            if (type.TypeInitializer != null)
+            {
+                // Reflection will not run a type initializer twice; a call from IL does.
+                DynamicMethod rerun = new DynamicMethod("rerun", null, Type.EmptyTypes, type.Module, true);
+                ILGenerator il = rerun.GetILGenerator();
+                il.Emit(OpCodes.Call, type.TypeInitializer);
+                il.Emit(OpCodes.Ret);
+                ((Action)rerun.CreateDelegate(typeof(Action)))();
+            }
         }
         Application.persistentDataPath = dataPath;
     }
