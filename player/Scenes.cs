@@ -342,7 +342,7 @@ public static class Scenes
             Obj("r_" + corner, null, new Vector3(cp.x, 0.05f, cp.z), typeof(CornerDoor));
             int centre = k == 0 ? 49 : 12 * k + 1;
             Obj("traffic_" + centre, null, m + outward[k] * 0.7f, typeof(TrafficLight), typeof(Renderer));
-            Transform path = Board("conusPath_" + centre, null, m - outward[k] * 0.5f, Heading(along[k])).transform;
+            Transform path = Board("conusPath_" + centre, null, m - outward[k] * 0.5f, Heading(along[k]), typeof(ConusPath)).transform;
             float[] nodes = { 0.712f, 0.4003f, 0.237f, 0.0738f, -0.238f };
             foreach (float x in nodes)
             {
