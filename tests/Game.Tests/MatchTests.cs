@@ -29,4 +29,270 @@ public class MatchTests : SceneTest
         Assert.Equal("s_1", Cars('s')[0].transform.position == GameObject.Find("s_1").transform.position ? "s_1" : "elsewhere");
         NoErrors();
     }
+
+    private static string Face(int n)
+    {
+        Transform panel = GameObject.Find("yourPanel").transform;
+        for (int i = 0; i < panel.childCount; i++)
+        {
+            if (panel.GetChild(i).name == "cubeEmpty" + n)
+            {
+                return panel.GetChild(i).GetComponent<Image>().sprite.name;
+            }
+        }
+        return null;
+    }
+
+    private static Vector3 At(string name)
+    {
+        return GameObject.Find(name).transform.position;
+    }
+
+    [Fact]
+    public void J11_ARollWithNoMoveBeepsClearsTheDiceAndPassesTheTurn()
+    {
+        StartAIMatch();
+        Put('s', "z_4", "zona");
+        Dice(3, 2);
+        Click("cube(Clone)");
+        Assert.Equal("cubes_3", Face(1));
+        Assert.Equal("cubes_2", Face(2));
+        Assert.Contains("beep", Sounds());
+        Assert.Equal(new[] { 0, 0 }, GlobalData.cubes);
+        Wait(1);
+        Assert.Equal("AI Erema", GlobalData.whoseMoveName);
+        Assert.Equal("cubes_0", Face(1));
+        NoErrors();
+    }
+
+    [Fact]
+    public void J12_ASixBringsACarInAtOnceStrikingAnOpponentOnTheStartPlane()
+    {
+        StartAIMatch();
+        Unit rival = Put('w', "p_49");
+        Dice(6, 1);
+        Click("cube(Clone)");
+        Wait(5);
+        Unit car = Cars('s').Single(u => u._status == "go");
+        Assert.Equal("p_49", car._onPlane.name);
+        Assert.Equal("wait", rival._status);
+        Assert.Equal(At("w_4"), rival.transform.position);
+        Assert.Equal(10, PointsOf("yourPanel"));
+        Assert.Equal(-5, PointsOf("playerPanel_0"));
+        foreach (Unit waiting in Cars('s').Where(u => u._status == "wait"))
+        {
+            Assert.Equal(At("s_" + waiting.tag), waiting.transform.position);
+        }
+        NoErrors();
+    }
+
+    [Fact]
+    public void J12_WithACarOutASixShowsTheAddButtonThatBringsTheNext()
+    {
+        StartAIMatch();
+        Put('s', "p_8");
+        Dice(6, 2);
+        Click("cube(Clone)");
+        Wait(0.1f);
+        Click("addUnitButton");
+        Wait(2);
+        Assert.Equal(2, GlobalData.playerActiveUnits['s'].Count);
+        Assert.Contains(Cars('s'), u => u._onPlane != null && u._onPlane.name == "p_49");
+        Assert.Null(GameObject.Find("addUnitButton"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void J13_ChoosingACarMarksItsTargetAndTheMoveDrivesItThere()
+    {
+        StartAIMatch();
+        Unit stuck = Put('s', "z_4", "zona");
+        Unit car = Put('s', "p_8");
+        Dice(4, 2);
+        Click("cube(Clone)");
+        Assert.Equal("enable", Find<Plane>("p_12")._status);
+        Click("btnUnitImg_4");
+        Assert.Same(stuck.gameObject, GlobalData.unitChoised);
+        Assert.Null(GameObject.Find("EndPointIndicator"));
+        Click("btnUnitImg_3");
+        Assert.Same(car.gameObject, GlobalData.unitChoised);
+        Assert.Equal(At("p_12").x, At("EndPointIndicator").x);
+        Assert.Equal(At("p_8").z, At("SelectPlane").z);
+        Assert.NotNull(GameObject.Find("showMapBtn"));
+        Click("p_12");
+        Wait(2);
+        Assert.Equal("p_12", car._onPlane.name);
+        Assert.Equal(System.Math.Round(At("p_12").z), System.Math.Round(car.transform.position.z));
+        Assert.Equal(System.Math.Round(Find<Plane>("p_12").transform.eulerAngles.y), System.Math.Round(car.transform.eulerAngles.y));
+        Assert.Equal("p_14", car._enablePlane.name);
+        NoErrors();
+    }
+
+    [Fact]
+    public void J14_EndingOnAnOpponentStrikesItWithTheHammerOnOneToFour()
+    {
+        StartAIMatch();
+        Unit car = Put('s', "p_8");
+        Unit rival = Put('w', "p_10");
+        Dice(2, 1);
+        Click("cube(Clone)");
+        Assert.Equal("attack", Find<Plane>("p_10")._status);
+        Click("btnUnitImg_4");
+        Assert.NotNull(GameObject.Find("hammer(Clone)"));
+        Assert.Null(GameObject.Find("rocket(Clone)"));
+        Click("p_10");
+        Wait(1.2f);
+        Assert.NotNull(GameObject.Find("dust(Clone)"));
+        Wait(3);
+        Assert.Equal("p_10", car._onPlane.name);
+        Assert.Equal("wait", rival._status);
+        Assert.Equal(At("w_4"), rival.transform.position);
+        Assert.True(GameObject.Find("garage_w").transform.GetChild(0).localScale.y >= 100);
+        Assert.Equal(5, PointsOf("yourPanel"));
+        Assert.Equal(-5, PointsOf("playerPanel_0"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void J14_EndingOnAnOpponentOnFiveOrSixSendsTheRocket()
+    {
+        StartAIMatch();
+        Unit car = Put('s', "p_9");
+        Unit rival = Put('w', "p_14");
+        Dice(5, 1);
+        Click("cube(Clone)");
+        Click("btnUnitImg_4");
+        Assert.NotNull(GameObject.Find("rocket(Clone)"));
+        Assert.Null(GameObject.Find("hammer(Clone)"));
+        Wait(0.1f);
+        Click("p_14");
+        Wait(2.6f);
+        Assert.NotNull(GameObject.Find("explosion(Clone)"));
+        Assert.NotNull(GameObject.Find("smoke(Clone)"));
+        Wait(3);
+        Assert.Equal("p_14", car._onPlane.name);
+        Assert.Equal("wait", rival._status);
+        Assert.Null(GameObject.Find("rocket(Clone)"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void J15_AZonePlaneOpensItsGateCostsAPointAndPushesTheZoneAlong()
+    {
+        StartAIMatch();
+        Unit car = Put('s', "p_2");
+        Unit rival = Put('w', "z_4", "zona");
+        float gate = At("gate_4").y;
+        Dice(2, 1);
+        Click("cube(Clone)");
+        Click("btnUnitImg_4");
+        Click("p_4");
+        Wait(0.4f);
+        Assert.True(At("gate_4").y < gate);
+        Wait(2.6f);
+        Assert.Equal("z_4", car._onPlane.name);
+        Assert.Equal("zona", car._status);
+        Assert.Equal("z_5", rival._onPlane.name);
+        Assert.Equal(-1, PointsOf("yourPanel"));
+        Assert.Equal(gate, At("gate_4").y);
+        Assert.Equal("z_5", car._enablePlane.name);
+        NoErrors();
+    }
+
+    [Fact]
+    public void J15_AJumpPlaneCarriesTheCarOverTheBridgeRaisingTheBarriers()
+    {
+        StartAIMatch();
+        Unit car = Put('s', "p_49");
+        Dice(2, 1);
+        Click("cube(Clone)");
+        Assert.Equal("p_3", car._enablePlane.name);
+        Click("btnUnitImg_4");
+        Click("p_3");
+        float raised = 0;
+        for (int i = 0; i < 90; i++)
+        {
+            Engine.Frame();
+            raised = System.Math.Max(raised, GameObject.Find("plankBarrier_11").transform.localEulerAngles.z);
+        }
+        Assert.Equal("p_11", car._onPlane.name);
+        Assert.True(raised > 45);
+        Assert.Equal(0, GameObject.Find("plankBarrier_11").transform.localEulerAngles.z, 1);
+        NoErrors();
+    }
+
+    [Fact]
+    public void J15_FourCarsInCornersWinAndTheCornerDoorsShut()
+    {
+        StartAIMatch();
+        foreach (string corner in new[] { "p_19", "p_31", "p_43" })
+        {
+            Put('s', corner, "corner");
+        }
+        Unit car = Put('s', "p_5");
+        Dice(2, 1);
+        Click("cube(Clone)");
+        Click("btnUnitImg_1");
+        Click("p_7");
+        Wait(3);
+        Assert.Equal("corner", car._status);
+        Assert.True(GlobalData.finish);
+        Assert.Equal(50, PointsOf("yourPanel"));
+        Assert.Equal(-0.01f, At("l_7").y, 3);
+        NoErrors();
+    }
+
+    [Fact]
+    public void J16_TheFourthCarHomeEndsTheMatchAndTheConesOpenBeforeHome()
+    {
+        StartAIMatch();
+        foreach (string home in new[] { "h_54", "h_53", "h_52" })
+        {
+            Put('s', home);
+        }
+        Assert.Equal(3, GlobalData.atHome['s']);
+        Unit car = Put('s', "p_47");
+        Dice(4, 1);
+        Click("cube(Clone)");
+        Assert.Equal("h_51", car._enablePlane.name);
+        Vector3 cone = GameObject.Find("contConus_49").transform.GetChild(0).position;
+        Click("btnUnitImg_1");
+        Wait(0.5f);
+        Assert.NotEqual(cone, GameObject.Find("contConus_49").transform.GetChild(0).position);
+        Click("h_51");
+        Wait(3);
+        Assert.Equal("home", car._status);
+        Assert.Equal("h_51", car._onPlane.name);
+        Assert.True(GlobalData.finish);
+        Assert.Equal(30, PointsOf("yourPanel"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void J17_DoublesRollAgainUntilTheThird()
+    {
+        StartAIMatch();
+        Dice(3, 3, 2, 2, 4, 4);
+        for (int i = 0; i < 3; i++)
+        {
+            Assert.Equal("Bob", GlobalData.whoseMoveName);
+            Click("cube(Clone)");
+            Wait(1);
+        }
+        Assert.Equal("AI Erema", GlobalData.whoseMoveName);
+        NoErrors();
+    }
+
+    [Fact]
+    public void J18_TheComputerRollsAndMovesOnItsOwn()
+    {
+        StartAIMatch();
+        Dice(3, 2, 6, 1);
+        Click("cube(Clone)");
+        Wait(5);
+        Unit car = Cars('w').Single(u => u._status == "go");
+        Assert.Equal("p_14", car._onPlane.name);
+        Assert.Equal(5, PointsOf("playerPanel_0"));
+        NoErrors();
+    }
 }

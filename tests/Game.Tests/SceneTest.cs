@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -34,11 +36,15 @@ public abstract class SceneTest : GameTest
     }
 
     /// <summary>From the logo to the match against the computer, seated at s.</summary>
-    protected static void StartAIMatch(string nick = "Bob")
+    protected static void StartAIMatch(string nick = "Bob", params string[] switchedOff)
     {
         Wait(2);
         Click("AIButton");
         Wait(1);
+        foreach (string opponent in switchedOff)
+        {
+            Click("Toggle_" + opponent);
+        }
         Host.Type("InputNameAI", nick);
         Click("button_start");
         Wait(8);
@@ -47,5 +53,50 @@ public abstract class SceneTest : GameTest
     protected static Unit[] Cars(char side)
     {
         return Object.FindObjectsOfType<Unit>().Where(u => u._side == side).ToArray();
+    }
+
+    /// <summary>Dice that give these values first, then random ones.</summary>
+    private sealed class ScriptedDice : System.Random
+    {
+        private readonly Queue<int> values;
+
+        public ScriptedDice(int[] values)
+        {
+            this.values = new Queue<int>(values);
+        }
+
+        public override int Next(int minValue, int maxValue)
+        {
+            return values.Count > 0 ? values.Dequeue() : base.Next(minValue, maxValue);
+        }
+    }
+
+    protected static void Dice(params int[] values)
+    {
+        typeof(DropCubes).GetField("_random", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new ScriptedDice(values));
+    }
+
+    /// <summary>Sets a waiting car of the side on a plane, as a past move would have left it.</summary>
+    protected static Unit Put(char side, string plane, string status = "go")
+    {
+        Unit car = Cars(side).Where(u => u._status == "wait").OrderBy(u => u.tag).Last();
+        car.tag = "go";
+        car._status = status;
+        GlobalData.playerActiveUnits[side].Add(car.gameObject);
+        car._enablePlane = GameObject.Find(plane);
+        car.NewPlane();
+        car.transform.position = car._onPlane.transform.position;
+        return car;
+    }
+
+    /// <summary>The sounds playing now.</summary>
+    protected static string[] Sounds()
+    {
+        return Object.FindObjectsOfType<AudioSource>().Select(a => a.clip.name).ToArray();
+    }
+
+    protected static int PointsOf(string panel)
+    {
+        return int.Parse(Find<MenuPanels>(panel).points.text);
     }
 }
