@@ -295,4 +295,108 @@ public class MatchTests : SceneTest
         Assert.Equal(5, PointsOf("playerPanel_0"));
         NoErrors();
     }
+
+    [Fact]
+    public void J19_TheEndShowsTheRankingTheResultAndTheLocalRecords()
+    {
+        for (int i = 0; i < 10; i++)
+        {
+            GlobalData.nick = "p" + i;
+            GlobalData.yourPoints = 100 - i;
+            RecordLocal earlier = new RecordLocal();
+            earlier.DeserializeRecords();
+            earlier.ManageSort();
+            earlier.SerializeRecords();
+        }
+        GlobalData.in10 = false;
+        System.IO.StringWriter console = new System.IO.StringWriter();
+        System.IO.TextWriter stdout = System.Console.Out;
+        System.Console.SetOut(console);
+        try
+        {
+            StartAIMatch();
+            Dice(6, 1);
+            Click("cube(Clone)");
+            Wait(2);
+            Click("finishBtn");
+            Wait(1);
+        }
+        finally
+        {
+            System.Console.SetOut(stdout);
+        }
+        Assert.Contains("Ad failed to load", console.ToString());
+        Assert.Equal("Congratulations! Bob, You Win", Find<Text>("result").text);
+        Assert.Equal("Bob", GameObject.Find("finish_1").transform.GetChild(1).GetComponent<Text>().text);
+        Assert.Equal(new[] { "Bob", "5" }, GlobalData.rank[1]);
+        Wait(1.5f);
+        Record outside = Find<Record>("record_10");
+        Assert.Equal("p0", Find<Record>("record_0").nick.text);
+        Assert.Equal("...", outside.rank.text);
+        Assert.Equal("Bob", outside.nick.text);
+        Assert.Equal(new Color(1, 1, 0, 0.7f).ToString(), outside.nick.color.ToString());
+        Assert.Equal(new Color(0, 0, 0, 1).ToString(), Find<Record>("record_0").nick.color.ToString());
+        Click("btnHideRecords");
+        Wait(1);
+        Assert.Null(GameObject.Find("records"));
+        Assert.Equal(-28f, GameObject.Find("modalWindow").transform.localPosition.x);
+        NoErrors();
+    }
+
+    [Fact]
+    public void J20_TheFinishButtonEndsTheMatchAtOnce()
+    {
+        StartAIMatch();
+        Click("finishBtn");
+        Assert.True(GlobalData.finish);
+        Click("cube(Clone)");
+        Assert.Equal(new[] { 0, 0 }, GlobalData.cubes);
+        Wait(1);
+        Assert.NotNull(GameObject.Find("modalWindow"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void J21_TheCameraTurnsRoundTheBoardAndTheMapButtonFliesItBack()
+    {
+        StartAIMatch();
+        Vector3 home = At("camera_point_s");
+        Click("cameraLeft");
+        Wait(1);
+        Assert.True(Vector3.Distance(home, At("Main Camera")) > 1);
+        Put('s', "p_8");
+        Dice(4, 2);
+        Click("cube(Clone)");
+        Click("btnUnitImg_4");
+        Wait(1);
+        Assert.False(GlobalData.left);
+        Click("showMapBtn");
+        Wait(2);
+        Assert.Equal(home, At("Main Camera"));
+        Assert.Null(GameObject.Find("showMapBtn"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void J22_PointsFlyToThePanelAndMessagesSlideTheLogPanel()
+    {
+        StartAIMatch();
+        Dice(6, 1);
+        Click("cube(Clone)");
+        Assert.NotNull(GameObject.Find("flyPoints(Clone)"));
+        Wait(2);
+        Assert.Null(GameObject.Find("flyPoints(Clone)"));
+        Assert.Equal(5, PointsOf("yourPanel"));
+        float hidden = At("logPanel").y;
+        Actions.DoLogDr("AI Foma out");
+        Wait(1);
+        Assert.True(At("logPanel").y > hidden);
+        Assert.Equal("AI Foma out. ", Find<Text>("logText").text);
+        Wait(6);
+        Assert.Equal(hidden, At("logPanel").y);
+        Assert.Equal(string.Empty, Find<Text>("logText").text);
+        Actions.LOG("log line");
+        Assert.Equal("log line", Find<Text>("LOG").text);
+        NoErrors();
+    }
 }

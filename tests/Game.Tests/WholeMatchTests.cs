@@ -25,14 +25,11 @@ public class WholeMatchTests : SceneTest
             Unit car = Cars('s').FirstOrDefault(u => u._enablePlane != null && u._status != "wait");
             if (car != null)
             {
-                System.Console.WriteLine("DEBUG choose on " + car._onPlane?.name + " to " + car._enablePlane.name + " status " + car._enablePlane.GetComponent<Plane>()._status + " cur " + GlobalData.curNumber + " cubes " + GlobalData.cubes[0] + GlobalData.cubes[1]);
                 car.OnMouseDown();
             }
         }
         else if (GlobalData.unitChoised.GetComponent<Unit>()._enablePlane != null && GlobalData.unitChoised.GetComponent<Unit>()._onPlane != null)
         {
-            var pl = GlobalData.unitChoised.GetComponent<Unit>()._enablePlane;
-            System.Console.WriteLine("DEBUG click " + pl.name + " status " + pl.GetComponent<Plane>()._status + " cur " + GlobalData.curNumber + " cubes " + GlobalData.cubes[0] + GlobalData.cubes[1] + " rocket " + (Object.FindObjectOfType<RocketManager>().rocket != null) + " unit " + GlobalData.unitChoised.GetComponent<Unit>()._onPlane?.name);
             Click(GlobalData.unitChoised.GetComponent<Unit>()._enablePlane.name);
         }
     }
@@ -47,7 +44,6 @@ public class WholeMatchTests : SceneTest
             Wait(0.5f);
             NoErrors();
         }
-        System.Console.WriteLine("DEBUG time " + Time.time + " home " + string.Join(",", GlobalData.atHome.Values) + " moves " + GlobalData.numberMoves);
         Assert.True(GlobalData.finish);
         Wait(4);
         Assert.Contains(GlobalData.nick == GlobalData.rank[1][0] ? "You Win" : "You Lose", Find<Text>("result").text);
