@@ -44,7 +44,7 @@ public abstract class GameTest : IDisposable
         Application.persistentDataPath = dataPath;
     }
 
-    public void Dispose()
+    public virtual void Dispose()
     {
         Engine.Reset();
         if (Directory.Exists(dataPath))
