@@ -1,6 +1,7 @@
 // The host's part of the program: what Unity's player does with input. It runs frames and turns
 // typed commands into the clicks, typing and scrolling the scripts would get from a screen.
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.Text;
@@ -132,6 +133,16 @@ public static class Host
     {
         StringBuilder sb = new StringBuilder();
         sb.AppendLine("scene: " + Engine.sceneName);
+        if (Engine.sceneName == "start" && GlobalData.playersSide != null)
+        {
+            sb.Append("seats:");
+            foreach (KeyValuePair<char, string> seat in GlobalData.playersSide)
+            {
+                bool off = AddRemoveOpponent.inactivePlayers != null && AddRemoveOpponent.inactivePlayers.Contains(seat.Key);
+                sb.Append(' ').Append(seat.Key).Append('=').Append(seat.Value == string.Empty ? "-" : seat.Value).Append(off ? " (off)" : string.Empty);
+            }
+            sb.AppendLine();
+        }
         if (GlobalData.startGame)
         {
             sb.AppendLine("turn: " + GlobalData.whoseMoveName + " (" + GlobalData.whoseMoveSide + ")");

@@ -309,10 +309,7 @@ public class MatchTests : SceneTest
             earlier.SerializeRecords();
         }
         GlobalData.in10 = false;
-        System.IO.StringWriter console = new System.IO.StringWriter();
-        System.IO.TextWriter stdout = System.Console.Out;
-        System.Console.SetOut(console);
-        try
+        string output = Output(() =>
         {
             StartAIMatch();
             Dice(6, 1);
@@ -320,12 +317,8 @@ public class MatchTests : SceneTest
             Wait(2);
             Click("finishBtn");
             Wait(1);
-        }
-        finally
-        {
-            System.Console.SetOut(stdout);
-        }
-        Assert.Contains("Ad failed to load", console.ToString());
+        });
+        Assert.Contains("Ad failed to load", output);
         Assert.Equal("Congratulations! Bob, You Win", Find<Text>("result").text);
         Assert.Equal("Bob", GameObject.Find("finish_1").transform.GetChild(1).GetComponent<Text>().text);
         Assert.Equal(new[] { "Bob", "5" }, GlobalData.rank[1]);

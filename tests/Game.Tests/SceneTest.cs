@@ -30,6 +30,23 @@ public abstract class SceneTest : GameTest
         return GameObject.Find(name).GetComponent<T>();
     }
 
+    /// <summary>What the program writes on the console while the action runs.</summary>
+    protected static string Output(System.Action action)
+    {
+        System.IO.TextWriter stdout = System.Console.Out;
+        System.IO.StringWriter output = new System.IO.StringWriter();
+        System.Console.SetOut(output);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            System.Console.SetOut(stdout);
+        }
+        return output.ToString();
+    }
+
     protected static void NoErrors()
     {
         Assert.True(Engine.errors.Count == 0, string.Join("\n", Engine.errors.Select(e => e.ToString())));
