@@ -14,7 +14,7 @@ public class Barriers : MonoBehaviour {
         if (_turn != 0) {
             _angle += _turn * _speed * Time.deltaTime;
             if (_angle >= _openAngle || _angle <= 0f) {
-                _angle = Mathf.Clamp01(_angle / _openAngle) * _openAngle;
+                _angle = _turn > 0 ? _openAngle : 0f;
                 _turn = 0;
             }
             transform.localRotation = Quaternion.Euler(0f, transform.localEulerAngles.y, _angle);

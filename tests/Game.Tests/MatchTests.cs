@@ -26,7 +26,9 @@ public class MatchTests : SceneTest
         Assert.Equal(GameObject.Find("camera_point_s").transform.position, GameObject.Find("Main Camera").transform.position);
         Assert.Equal("yourPanel", GameObject.Find("whoseMoveImg").transform.parent.name);
         Assert.Equal(2, Object.FindObjectsOfType<Cubes>().Length);
-        Assert.Equal("s_1", Cars('s')[0].transform.position == GameObject.Find("s_1").transform.position ? "s_1" : "elsewhere");
+        Assert.Equal("s_i", Find<Image>("btnUnitImg_1").sprite.name);
+        Assert.Equal(new Color(1, 1, 0, 1).ToString(), Find<Renderer>("traffic_49").material.color.ToString());
+        Assert.Equal(GameObject.Find("s_1").transform.position, Cars('s')[0].transform.position);
         NoErrors();
     }
 
