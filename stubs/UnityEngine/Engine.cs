@@ -168,16 +168,6 @@ namespace UnityEngine
             frameCount++;
         }
 
-        /// <summary>Runs frames until the given game time has passed.</summary>
-        public static void Run(float seconds)
-        {
-            double end = time + seconds - 1e-6;
-            while (time < end && !quitRequested)
-            {
-                Frame();
-            }
-        }
-
         private static bool Live(MonoBehaviour mb)
         {
             return !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy;
@@ -299,11 +289,6 @@ namespace UnityEngine
                 if (obj is GameObject go)
                 {
                     DestroyTree(go, true);
-                }
-                else if (obj is Component c && !c.destroyed)
-                {
-                    c.gameObject.components.Remove(c);
-                    DestroyComponent(c);
                 }
             }
         }

@@ -69,11 +69,6 @@ namespace UnityEngine
             this.y = y;
         }
 
-        public static Vector2 zero
-        {
-            get { return new Vector2(0, 0); }
-        }
-
         public float magnitude
         {
             get { return (float)Math.Sqrt(x * x + y * y); }
@@ -127,7 +122,6 @@ namespace UnityEngine
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
         public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-        public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
 
         public float magnitude
         {

@@ -269,11 +269,6 @@ namespace UnityEngine
         {
             return Engine.StartCoroutine(this, routine);
         }
-
-        public void StopAllCoroutines()
-        {
-            routines.Clear();
-        }
     }
 
     public sealed class Coroutine

@@ -33,7 +33,6 @@ namespace UnityEngine
         public Vector3 localEulerAngles
         {
             get { return _localRotation.eulerAngles; }
-            set { _localRotation = Quaternion.Euler(value); }
         }
 
         public Vector3 lossyScale
@@ -56,7 +55,6 @@ namespace UnityEngine
         public Vector3 eulerAngles
         {
             get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
         }
 
         public Transform parent
