@@ -31,7 +31,9 @@ public static class Host
             case "":
                 return string.Empty;
             case "click":
-                return Click(arg) ? string.Empty : "no active object named " + arg;
+                bool clicked = Click(arg);
+                Engine.Frame();
+                return clicked ? string.Empty : "no active object named " + arg;
             case "type":
                 string[] field = arg.Split(' ', 2);
                 return Type(field[0], field.Length > 1 ? field[1] : string.Empty) ? string.Empty : "no input field named " + field[0];
@@ -157,6 +159,11 @@ public static class Host
         foreach (Unit unit in UnityEngine.Object.FindObjectsOfType<Unit>())
         {
             sb.AppendLine("car " + unit.name + " tag " + unit.tag + " status " + unit._status + " on " + (unit._onPlane != null ? unit._onPlane.name : PlaneUnder(unit.transform.position)));
+        }
+        EndPointIndicator indicator = UnityEngine.Object.FindObjectOfType<EndPointIndicator>();
+        if (indicator != null)
+        {
+            sb.AppendLine("marked: " + PlaneUnder(indicator.transform.position));
         }
         foreach (CubeImage die in UnityEngine.Object.FindObjectsOfType<CubeImage>())
         {

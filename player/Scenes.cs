@@ -270,7 +270,8 @@ public static class Scenes
         GameObject timers = UI("TimerManager", c, 400, 250, 60, 30, typeof(TimerManager));
         Set(timers.GetComponent<TimerManager>(), "timerPref", Engine.Prefab(UI("timer", null, 0, 0, 60, 30, typeof(Text), typeof(Timer))));
 
-        GameObject modal = UI("modalWindow", c, -28, 0, 300, 300, typeof(Image), typeof(ModalWindow));
+        // ModalWindow comes after its rows, so their Points start before its Start hides them.
+        GameObject modal = UI("modalWindow", c, -28, 0, 300, 300, typeof(Image));
         Label("modalTitle", modal.transform, 0, 130, "Result");
         UI("modalBg", modal.transform, 0, 0, 300, 300, typeof(Image));
         Label("result", modal.transform, 0, 100, string.Empty);
@@ -281,6 +282,7 @@ public static class Scenes
             Label("name", finish, 0, 0, string.Empty);
             Label("finishPoints", finish, 100, 0, string.Empty, typeof(Points)).GetComponent<Points>().prefabText = fly;
         }
+        modal.AddComponent<ModalWindow>();
         GameObject finishBtn = Btn("finishBtn", c, 450, 250, typeof(Finish));
         finishBtn.GetComponent<Finish>().modal = modal;
         finishBtn.GetComponent<Button>().onClick.AddListener(finishBtn.GetComponent<Finish>().OnMouseDown);

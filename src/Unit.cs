@@ -246,35 +246,29 @@ public class Unit : MonoBehaviour {
         if (_enablePlane.GetComponent<Plane>()._corner) {
             _status = "corner";
         }
-        else if (!_jump && _enablePlane.GetComponent<Plane>()._jumpForward) {
-            // Jump planes are 8 apart; the forward jump lands on number + 8 and the backward jump
-            // on number - 8.
-            GameObject jumpPlane = GameObject.Find("p_" + (_enablePlane.GetComponent<Plane>()._number + 8));
-
-            if (jumpPlane.GetComponent<Plane>().JumpDetectPlane(gameObject, -4)) {
-                // Barriers are closed in the order they were added, one per arrival in Move.
-                barrierOpen.Add((_enablePlane.GetComponent<Plane>()._number - 8));
-                barrierOpen.Add((_enablePlane.GetComponent<Plane>()._number));
-                Actions.BarrierOpen(barrierOpen);
-                _jump = true;
-                UnitLookRotation(path);
-                Drive();
-            }
+        // Jump planes are 8 apart; the forward jump lands on number + 8 and the backward jump
+        // on number - 8. A jump that cannot happen leaves the car to the branches below.
+        else if (!_jump && _enablePlane.GetComponent<Plane>()._jumpForward
+                 && GameObject.Find("p_" + (_enablePlane.GetComponent<Plane>()._number + 8)).GetComponent<Plane>().JumpDetectPlane(gameObject, -4)) {
+            // Barriers are closed in the order they were added, one per arrival in Move.
+            barrierOpen.Add((_enablePlane.GetComponent<Plane>()._number - 8));
+            barrierOpen.Add((_enablePlane.GetComponent<Plane>()._number));
+            Actions.BarrierOpen(barrierOpen);
+            _jump = true;
+            UnitLookRotation(path);
+            Drive();
         }
-        else if (!_jump && _enablePlane.GetComponent<Plane>()._jumpBackward) {
-            GameObject jumpPlane = GameObject.Find("p_" + (_enablePlane.GetComponent<Plane>()._number - 8));
-
-            if (jumpPlane.GetComponent<Plane>().JumpDetectPlane(gameObject, 4)) {
-                barrierOpen.Add((_enablePlane.GetComponent<Plane>()._number + 8));
-                barrierOpen.Add((_enablePlane.GetComponent<Plane>()._number));
-                Actions.BarrierOpen(barrierOpen);
-                if (_rod) {
-                    _rod = false;
-                }
-                _jump = true;
-                UnitLookRotation(path);
-                Drive();
+        else if (!_jump && _enablePlane.GetComponent<Plane>()._jumpBackward
+                 && GameObject.Find("p_" + (_enablePlane.GetComponent<Plane>()._number - 8)).GetComponent<Plane>().JumpDetectPlane(gameObject, 4)) {
+            barrierOpen.Add((_enablePlane.GetComponent<Plane>()._number + 8));
+            barrierOpen.Add((_enablePlane.GetComponent<Plane>()._number));
+            Actions.BarrierOpen(barrierOpen);
+            if (_rod) {
+                _rod = false;
             }
+            _jump = true;
+            UnitLookRotation(path);
+            Drive();
         }
         else if (_enablePlane.GetComponent<Plane>()._zona) {
             Actions.GateOpen(_enablePlane.GetComponent<Plane>()._number);

@@ -162,12 +162,13 @@ public class MatchTests : SceneTest
         Unit car = Put('s', "p_9");
         Unit rival = Put('w', "p_14");
         Dice(5, 1);
-        Click("cube(Clone)");
-        Click("btnUnitImg_4");
+        Host.Execute("click cube(Clone)");
+        Host.Execute("click btnUnitImg_4");
         Assert.NotNull(GameObject.Find("rocket(Clone)"));
         Assert.Null(GameObject.Find("hammer(Clone)"));
-        Wait(0.1f);
-        Click("p_14");
+        string marked = Host.Look().Split('\n').Single(line => line.StartsWith("marked: ")).Trim();
+        Assert.Equal("marked: p_14", marked);
+        Assert.Equal(string.Empty, Host.Execute("click " + marked.Substring("marked: ".Length)));
         Wait(2.6f);
         Assert.NotNull(GameObject.Find("explosion(Clone)"));
         Assert.NotNull(GameObject.Find("smoke(Clone)"));
@@ -220,6 +221,29 @@ public class MatchTests : SceneTest
         Assert.Equal("p_11", car._onPlane.name);
         Assert.True(raised > 45);
         Assert.Equal(0, GameObject.Find("plankBarrier_11").transform.localEulerAngles.z, 1);
+        NoErrors();
+    }
+
+    [Fact]
+    public void J15_ACarLeavingACornerForABlockedJumpLeavesTheCorner()
+    {
+        StartAIMatch();
+        Unit car = Put('s', "p_31", "corner");
+        Put('s', "p_27");
+        Actions.CornerClose(31);
+        Wait(1);
+        Dice(4, 1);
+        Click("cube(Clone)");
+        Click("btnUnitImg_4");
+        Click("p_35");
+        Wait(3);
+        Assert.Equal("p_35", car._onPlane.name);
+        Assert.Equal("go", car._status);
+        Assert.Equal(-0.05f, At("l_31").y, 3);
+        Click("btnUnitImg_4");
+        Click("p_36");
+        Wait(3);
+        Assert.Equal("p_36", car._onPlane.name);
         NoErrors();
     }
 

@@ -72,12 +72,12 @@ public abstract class SceneTest : GameTest
         return Object.FindObjectsOfType<Unit>().Where(u => u._side == side).ToArray();
     }
 
-    /// <summary>Dice that give these values first, then random ones.</summary>
+    /// <summary>Dice that give these values first, then ones from a fixed seed.</summary>
     private sealed class ScriptedDice : System.Random
     {
         private readonly Queue<int> values;
 
-        public ScriptedDice(int[] values)
+        public ScriptedDice(int[] values) : base(1)
         {
             this.values = new Queue<int>(values);
         }

@@ -38,6 +38,7 @@ public class WholeMatchTests : SceneTest
     public void AMatchAgainstTheComputerPlaysToTheResultAndTheRecords()
     {
         StartAIMatch();
+        Dice();
         for (int i = 0; i < 8000 && !GlobalData.finish; i++)
         {
             PlayerStep();
@@ -47,6 +48,10 @@ public class WholeMatchTests : SceneTest
         Assert.True(GlobalData.finish);
         Wait(4);
         Assert.Contains(GlobalData.nick == GlobalData.rank[1][0] ? "You Win" : "You Lose", Find<Text>("result").text);
+        foreach (int place in GlobalData.rank.Keys)
+        {
+            Assert.Equal(GlobalData.rank[place][1], GameObject.Find("finish_" + place).transform.GetChild(2).GetComponent<Text>().text);
+        }
         Assert.Equal("1", GameObject.Find("record_0").GetComponent<Record>().rank.text);
         NoErrors();
     }
