@@ -121,6 +121,12 @@ public abstract class NetTest : SceneTest
         Host.Type("InputFieldNet", nick);
     }
 
+    /// <summary>Waits until the lobby shows nick at this side, so the next player joins after it.</summary>
+    protected static void Seated(char side, string nick)
+    {
+        WaitFor(() => Text("name_" + side) == nick);
+    }
+
     protected static string Text(string name)
     {
         GameObject go = GameObject.Find(name);

@@ -11,6 +11,7 @@ public class NetTests : NetTest
     {
         StartServer(2);
         Join("Ann");
+        Seated('s', "Ann");
         RawPlayer bob = new RawPlayer(server.Port, "Bob");
         bob.Expect("start");
         WaitFor(() => GlobalData.startGame || GameObject.Find("waitText") != null);
@@ -31,11 +32,11 @@ public class NetTests : NetTest
         Assert.NotNull(GameObject.Find("Reconnect"));
         StartServer(3, port);
         Click("Reconnect");
-        WaitFor(() => Text("name_s") == "Ann");
+        Seated('s', "Ann");
         Assert.Null(GameObject.Find("InputFieldNet"));
         using (RawPlayer bob = new RawPlayer(port, "Bob"))
         {
-            WaitFor(() => Text("name_w") == "Bob");
+            Seated('w', "Bob");
             Assert.Equal("Player Bob connected to the game", Text("Log"));
         }
         WaitFor(() => Text("name_w") == string.Empty);
@@ -51,6 +52,7 @@ public class NetTests : NetTest
     {
         StartServer(2);
         Join("Ann");
+        Seated('s', "Ann");
         using (RawPlayer bob = new RawPlayer(server.Port, "Bob"))
         {
             bob.Expect("start");
@@ -133,7 +135,9 @@ public class NetTests : NetTest
     {
         StartServer(3);
         Join("Ann");
+        Seated('s', "Ann");
         RawPlayer bob = new RawPlayer(server.Port, "Bob");
+        Seated('w', "Bob");
         using (RawPlayer cid = new RawPlayer(server.Port, "Cid"))
         {
             cid.Expect("start");
