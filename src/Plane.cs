@@ -107,7 +107,7 @@ public class Plane : MonoBehaviour
 		{
 			if(GlobalData.unitChoised != null)
 			{
-				if(GlobalData.playersSide[GlobalData.whoseMoveSide] == GlobalData.whoseMoveName)
+				if(GlobalData.playersSide[GlobalData.whoseMoveSide] == GlobalData.nick)
 				{
 					if(_status == "enable" || _status == "attack")
 					{

@@ -323,6 +323,26 @@ public class MatchTests : SceneTest
     }
 
     [Fact]
+    public void J18_AClickOnTheComputersTurnLeavesItsCarToTheComputer()
+    {
+        StartAIMatch();
+        Unit car = Put('w', "p_20");
+        Dice(3, 2, 4, 1);
+        Click("cube(Clone)");
+        for (int i = 0; i < 100 && GameObject.Find("EndPointIndicator") == null; i++)
+        {
+            Wait(0.05f);
+        }
+        string marked = Host.Look().Split('\n').Single(line => line.StartsWith("marked: ")).Trim().Substring("marked: ".Length);
+        Assert.Equal("AI Erema", GlobalData.whoseMoveName);
+        Host.Execute("click " + marked);
+        Assert.Equal(At("p_20"), car.transform.position);
+        Wait(3);
+        Assert.Equal("p_25", car._onPlane.name);
+        NoErrors();
+    }
+
+    [Fact]
     public void J19_TheEndShowsTheRankingTheResultAndTheLocalRecords()
     {
         for (int i = 0; i < 10; i++)
