@@ -250,9 +250,6 @@ public class Actions : MonoBehaviour
 		// player rolls again.
 		if (GlobalData.cubeImageToDel [0] == null && GlobalData.cubeImageToDel [1] == null) {
 			if (GlobalData.onceAgain == 0) {
-				if (!GlobalData.modeGameAI && GlobalData.whoseMoveName == GlobalData.nick) {
-					SendNetMessage ("next");
-				}
 				TrafficColor ("red");
 				NextMove ();
 			} else {

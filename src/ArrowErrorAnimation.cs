@@ -24,8 +24,8 @@ public class ArrowErrorAnimation : MonoBehaviour {
 			}
 		}
 		else {
-			// Exact float compare: returning needs the 0.5 steps to land exactly on startPoint.x.
-			if (arrow.transform.localPosition.x != startPoint.x) {
+			// The arrow moves left until it is back at its start, then goes forward again.
+			if (arrow.transform.localPosition.x > startPoint.x) {
 				arrow.transform.localPosition = new Vector2(arrow.transform.localPosition.x - speed, arrow.transform.localPosition.y);
 			}
 			else {

@@ -90,7 +90,7 @@ public class EndPointIndicator : MonoBehaviour {
     {
         if( Math.Round(this.transform.eulerAngles.y) != Math.Round(GlobalData.unitChoised.GetComponent<Unit>()._enablePlane.transform.eulerAngles.y + 180))
         {
-            this.transform.rotation = Quaternion.Euler(new Vector3( this.transform.rotation.x, GlobalData.unitChoised.GetComponent<Unit>()._enablePlane.transform.eulerAngles.y - 180, this.transform.rotation.z ));
+            this.transform.rotation = Quaternion.Euler(new Vector3( this.transform.eulerAngles.x, GlobalData.unitChoised.GetComponent<Unit>()._enablePlane.transform.eulerAngles.y - 180, this.transform.eulerAngles.z ));
         }         
     }
 }

@@ -32,6 +32,7 @@ public class HammerManager : MonoBehaviour {
                 if (_addUnit) {
                     _addUnit = false;
                 }
+                Hide();
                 hammer = Instantiate(hammerPrefab);
                 hammer.transform.SetParent(GlobalData.unitChoised.GetComponent<Unit>()._enablePlane.transform);
                 hammer.transform.localPosition = new Vector3(0f, 0.05214706f, 0.02750754f);
@@ -58,8 +59,9 @@ public class HammerManager : MonoBehaviour {
             // be "attack", otherwise hammer stays null.
             _addUnit = true;
             Show();
+            _addUnit = false;
         }
-        if (!hammer.GetComponent<Hammer>().strike) {
+        if (hammer != null && !hammer.GetComponent<Hammer>().strike) {
             hammer.GetComponent<Hammer>().Strike();
         }
     }

@@ -48,7 +48,7 @@ public class LogPanel : MonoBehaviour
     /// </summary>
     public void Message(string mes)
     {
-        if (!visible)
+        if (!visible || direction == 'd')
         {
             visible = true;
             direction = 'u';

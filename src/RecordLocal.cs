@@ -116,7 +116,7 @@ public class RecordLocal
 			}
 		}
 		// Если игрок не проходит в десятку, возвращаем записи без изменений
-		if(records[9] != null && records[9].GetPoints() > node.GetPoints())
+		if(records[9] != null && records[9].GetPoints() >= node.GetPoints())
 		{
 			return records;
 		}

@@ -33,7 +33,7 @@ public class RocketManager : MonoBehaviour {
     }
 
     public void Strike () {
-        if (!rocket.GetComponent<Rocket>().strike) {
+        if (rocket != null && !rocket.GetComponent<Rocket>().strike) {
             rocket.GetComponent<Rocket>().Strike();
         }
     }

@@ -24,6 +24,7 @@ public class SelectLight : MonoBehaviour
 	protected void GoToUnit()
 	{
 		ShowSelectLight();
+		transform.parent = null;
 		transform.localPosition = new Vector3(GlobalData.unitChoised.transform.localPosition.x, 0.7f, GlobalData.unitChoised.transform.localPosition.z);
 		transform.SetParent(GlobalData.unitChoised.transform);
 	}

@@ -24,7 +24,7 @@ public class StartPosition : MonoBehaviour
         // Buttons shift outward by half the extra canvas width; a canvas 100 wider than 878.33
         // moves them 50 further.
         net.transform.localPosition = new Vector2(basePosX + (GlobalData.canvasWidth - baseWidth) / 2, net.transform.localPosition.y);
-        ai.transform.localPosition = new Vector2(-basePosX - (GlobalData.canvasWidth - baseWidth) / 2, net.transform.localPosition.y);
+        ai.transform.localPosition = new Vector2(-basePosX - (GlobalData.canvasWidth - baseWidth) / 2, ai.transform.localPosition.y);
         // The rules panel starts hidden with its position at the bottom edge of the canvas.
         rules.transform.position = new Vector2 (rules.transform.position.x, -GlobalData.canvasHeight/2);
 	}

@@ -22,7 +22,7 @@ public class UnitImage : MonoBehaviour {
     }
 
     public void OnMouseDown() {
-        if (GlobalData.finish) return;
+        if (GlobalData.finish || _owner == null) return;
         // Units still in the garage cannot be chosen through their indicator.
         if (_owner.GetComponent<Unit>()._status != "wait") {
             GameObject cameraFly = GameObject.Find("Main Camera");

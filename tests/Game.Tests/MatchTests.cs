@@ -156,6 +156,31 @@ public class MatchTests : SceneTest
     }
 
     [Fact]
+    public void J14_ChoosingAnotherCarTakesTheHammerAndTheLightAlong()
+    {
+        StartAIMatch();
+        Put('s', "p_8");
+        Put('w', "p_10");
+        Unit other = Put('s', "p_20");
+        Put('w', "p_22");
+        Put('s', "p_44");
+        Dice(2, 1);
+        Host.Execute("click cube(Clone)");
+        Host.Execute("click btnUnitImg_4");
+        Host.Execute("click btnUnitImg_3");
+        Assert.Single(Object.FindObjectsOfType<Hammer>());
+        Assert.Equal(other.transform.position.x, At("SelectLight").x, 3);
+        Assert.Equal(other.transform.position.z, At("SelectLight").z, 3);
+        Host.Execute("click unitImg_1");
+        Assert.Same(other.gameObject, GlobalData.unitChoised);
+        Host.Execute("click btnUnitImg_2");
+        Assert.Null(GameObject.Find("hammer(Clone)"));
+        Host.Execute("click p_10");
+        Assert.Null(GameObject.Find("hammer(Clone)"));
+        NoErrors();
+    }
+
+    [Fact]
     public void J14_EndingOnAnOpponentOnFiveOrSixSendsTheRocket()
     {
         StartAIMatch();

@@ -57,10 +57,10 @@ public abstract class NetTest : SceneTest
         }
 
         /// <summary>The next message with this command, while the game runs frames.</summary>
-        public JsonElement Expect(string command)
+        public JsonElement Expect(string command, double seconds = 10)
         {
             Stopwatch clock = Stopwatch.StartNew();
-            while (clock.Elapsed.TotalSeconds < 10)
+            while (clock.Elapsed.TotalSeconds < seconds)
             {
                 if (received.TryTake(out JsonElement message, 5))
                 {

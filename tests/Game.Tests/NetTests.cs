@@ -91,6 +91,7 @@ public class NetTests : NetTest
             Click("p_2");
             bob.Expect("move");
             bob.Expect("next");
+            Assert.Throws<System.TimeoutException>(() => bob.Expect("next", 0.5));
             WaitFor(() => GlobalData.whoseMoveName == "Bob");
             Assert.Equal("p_2", car._onPlane.name);
             Assert.Null(GameObject.Find("cube(Clone)"));
