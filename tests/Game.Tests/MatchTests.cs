@@ -6,7 +6,7 @@ using Xunit;
 public class MatchTests : SceneTest
 {
     [Fact]
-    public void J10_TheMatchOpensOnThePlayersSideWithTheDice()
+    public void TheMatchOpensOnThePlayersSideWithTheDice()
     {
         Wait(2);
         Click("AIButton");
@@ -51,7 +51,7 @@ public class MatchTests : SceneTest
     }
 
     [Fact]
-    public void J11_ARollWithNoMoveBeepsClearsTheDiceAndPassesTheTurn()
+    public void ARollWithNoMoveBeepsClearsTheDiceAndPassesTheTurn()
     {
         StartAIMatch();
         Put('s', "z_4", "zona");
@@ -68,7 +68,7 @@ public class MatchTests : SceneTest
     }
 
     [Fact]
-    public void J12_ASixBringsACarInAtOnceStrikingAnOpponentOnTheStartPlane()
+    public void ASixBringsACarInAtOnceStrikingAnOpponentOnTheStartPlane()
     {
         StartAIMatch();
         Unit rival = Put('w', "p_49");
@@ -89,7 +89,7 @@ public class MatchTests : SceneTest
     }
 
     [Fact]
-    public void J12_WithACarOutASixShowsTheAddButtonThatBringsTheNext()
+    public void WithACarOutASixShowsTheAddButtonThatBringsTheNext()
     {
         StartAIMatch();
         Put('s', "p_8");
@@ -105,7 +105,7 @@ public class MatchTests : SceneTest
     }
 
     [Fact]
-    public void J13_ChoosingACarMarksItsTargetAndTheMoveDrivesItThere()
+    public void ChoosingACarMarksItsTargetAndTheMoveDrivesItThere()
     {
         StartAIMatch();
         Unit stuck = Put('s', "z_4", "zona");
@@ -131,7 +131,7 @@ public class MatchTests : SceneTest
     }
 
     [Fact]
-    public void J14_EndingOnAnOpponentStrikesItWithTheHammerOnOneToFour()
+    public void EndingOnAnOpponentStrikesItWithTheHammerOnOneToFour()
     {
         StartAIMatch();
         Unit car = Put('s', "p_8");
@@ -156,7 +156,7 @@ public class MatchTests : SceneTest
     }
 
     [Fact]
-    public void J14_ChoosingAnotherCarTakesTheHammerAndTheLightAlong()
+    public void ChoosingAnotherCarTakesTheHammerAndTheLightAlong()
     {
         StartAIMatch();
         Put('s', "p_8");
@@ -181,7 +181,7 @@ public class MatchTests : SceneTest
     }
 
     [Fact]
-    public void J14_EndingOnAnOpponentOnFiveOrSixSendsTheRocket()
+    public void EndingOnAnOpponentOnFiveOrSixSendsTheRocket()
     {
         StartAIMatch();
         Unit car = Put('s', "p_9");
@@ -205,7 +205,7 @@ public class MatchTests : SceneTest
     }
 
     [Fact]
-    public void J15_AZonePlaneOpensItsGateCostsAPointAndPushesTheZoneAlong()
+    public void AZonePlaneOpensItsGateCostsAPointAndPushesTheZoneAlong()
     {
         StartAIMatch();
         Unit car = Put('s', "p_2");
@@ -228,7 +228,7 @@ public class MatchTests : SceneTest
     }
 
     [Fact]
-    public void J15_AJumpPlaneCarriesTheCarOverTheBridgeRaisingTheBarriers()
+    public void AJumpPlaneCarriesTheCarOverTheBridgeRaisingTheBarriers()
     {
         StartAIMatch();
         Unit car = Put('s', "p_49");
@@ -250,7 +250,7 @@ public class MatchTests : SceneTest
     }
 
     [Fact]
-    public void J15_ACarLeavingACornerForABlockedJumpLeavesTheCorner()
+    public void ACarLeavingACornerForABlockedJumpLeavesTheCorner()
     {
         StartAIMatch();
         Unit car = Put('s', "p_31", "corner");
@@ -273,7 +273,7 @@ public class MatchTests : SceneTest
     }
 
     [Fact]
-    public void J15_FourCarsInCornersWinAndTheCornerDoorsShut()
+    public void FourCarsInCornersWinAndTheCornerDoorsShut()
     {
         StartAIMatch();
         foreach (string corner in new[] { "p_19", "p_31", "p_43" })
@@ -294,7 +294,7 @@ public class MatchTests : SceneTest
     }
 
     [Fact]
-    public void J16_TheFourthCarHomeEndsTheMatchAndTheConesOpenBeforeHome()
+    public void TheFourthCarHomeEndsTheMatchAndTheConesOpenBeforeHome()
     {
         StartAIMatch();
         foreach (string home in new[] { "h_54", "h_53", "h_52" })
@@ -320,7 +320,7 @@ public class MatchTests : SceneTest
     }
 
     [Fact]
-    public void J17_DoublesRollAgainUntilTheThird()
+    public void DoublesRollAgainUntilTheThird()
     {
         StartAIMatch();
         Dice(3, 3, 2, 2, 4, 4);
@@ -335,7 +335,7 @@ public class MatchTests : SceneTest
     }
 
     [Fact]
-    public void J18_TheComputerRollsAndMovesOnItsOwn()
+    public void TheComputerRollsAndMovesOnItsOwn()
     {
         StartAIMatch();
         Dice(3, 2, 6, 1);
@@ -348,7 +348,7 @@ public class MatchTests : SceneTest
     }
 
     [Fact]
-    public void J18_AClickOnTheComputersTurnLeavesItsCarToTheComputer()
+    public void AClickOnTheComputersTurnLeavesItsCarToTheComputer()
     {
         StartAIMatch();
         Unit car = Put('w', "p_20");
@@ -368,7 +368,7 @@ public class MatchTests : SceneTest
     }
 
     [Fact]
-    public void J19_TheEndShowsTheRankingTheResultAndTheLocalRecords()
+    public void TheEndShowsTheRankingTheResultAndTheLocalRecords()
     {
         for (int i = 0; i < 10; i++)
         {
@@ -408,7 +408,7 @@ public class MatchTests : SceneTest
     }
 
     [Fact]
-    public void J20_TheFinishButtonEndsTheMatchAtOnce()
+    public void TheFinishButtonEndsTheMatchAtOnce()
     {
         StartAIMatch();
         Click("finishBtn");
@@ -421,7 +421,7 @@ public class MatchTests : SceneTest
     }
 
     [Fact]
-    public void J21_TheCameraTurnsRoundTheBoardAndTheMapButtonFliesItBack()
+    public void TheCameraTurnsRoundTheBoardAndTheMapButtonFliesItBack()
     {
         StartAIMatch();
         Vector3 home = At("camera_point_s");
@@ -442,7 +442,7 @@ public class MatchTests : SceneTest
     }
 
     [Fact]
-    public void J22_PointsFlyToThePanelAndMessagesSlideTheLogPanel()
+    public void PointsFlyToThePanelAndMessagesSlideTheLogPanel()
     {
         StartAIMatch();
         Dice(6, 1);

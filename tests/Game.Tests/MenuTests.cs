@@ -6,7 +6,7 @@ using Xunit;
 public class MenuTests : SceneTest
 {
     [Fact]
-    public void J1_LogoFliesAndTheMenuOpensWithOneGlobalObject()
+    public void LogoFliesAndTheMenuOpensWithOneGlobalObject()
     {
         Assert.Equal("logo", Engine.sceneName);
         Assert.Contains("Ad failed to load: No ad network is here", Output(() => Wait(2)));
@@ -19,7 +19,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void J2_AIButtonSeatsThePlayerAndTheNameTakesTheSeat()
+    public void AIButtonSeatsThePlayerAndTheNameTakesTheSeat()
     {
         Wait(2);
         Click("AIButton");
@@ -36,7 +36,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void J5_StartGameNeedsAnOpponentAndANameThenLoadsTheMatch()
+    public void StartGameNeedsAnOpponentAndANameThenLoadsTheMatch()
     {
         Wait(2);
         Click("AIButton");
@@ -66,7 +66,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void J3_TogglesFadeSeatsAndTheTableTurnsWithNamesAndInactiveSeats()
+    public void TogglesFadeSeatsAndTheTableTurnsWithNamesAndInactiveSeats()
     {
         Wait(2);
         Click("AIButton");
@@ -98,7 +98,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void J4_BackSlidesThePanelOutAndResetsTheSeats()
+    public void BackSlidesThePanelOutAndResetsTheSeats()
     {
         Wait(2);
         float start = GameObject.Find("AIButton").transform.localPosition.x;
@@ -127,7 +127,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void J6_OptionsFlipTheirCardAndSlideThePanelDownAndUp()
+    public void OptionsFlipTheirCardAndSlideThePanelDownAndUp()
     {
         Wait(2);
         float up = GameObject.Find("OptionsPanel").transform.position.y;
@@ -143,7 +143,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void J7_RulesSlideUpScrollWithTheWheelAndGoWhenTheMatchBegins()
+    public void RulesSlideUpScrollWithTheWheelAndGoWhenTheMatchBegins()
     {
         Wait(2);
         Click("rulesButton");
@@ -164,7 +164,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void J8_ButtonsClickAndTheVolumeButtonMutesAndRestartsTheMusic()
+    public void ButtonsClickAndTheVolumeButtonMutesAndRestartsTheMusic()
     {
         Wait(2);
         Click("AIButton");

@@ -22,7 +22,7 @@ public class NetTests : NetTest
     }
 
     [Fact]
-    public void J23_TheLobbyConnectsListsThePlayersAndGoesBack()
+    public void TheLobbyConnectsListsThePlayersAndGoesBack()
     {
         int port = FreePort();
         GlobalData.host = "127.0.0.1";
@@ -48,7 +48,7 @@ public class NetTests : NetTest
     }
 
     [Fact]
-    public void J24_TheServersStartCountsDownLoadsTheMatchAndWaitsForEveryone()
+    public void TheServersStartCountsDownLoadsTheMatchAndWaitsForEveryone()
     {
         StartServer(2);
         Join("Ann");
@@ -73,7 +73,7 @@ public class NetTests : NetTest
     }
 
     [Fact]
-    public void J25_TurnsGoThroughTheServerAndTheTimerCountsThem()
+    public void TurnsGoThroughTheServerAndTheTimerCountsThem()
     {
         using (RawPlayer bob = StartMatch())
         {
@@ -110,7 +110,7 @@ public class NetTests : NetTest
     }
 
     [Fact]
-    public void J26_ALeftTurnRunsOutAndTheThirdTimeoutEndsThePlayersMatch()
+    public void ALeftTurnRunsOutAndTheThirdTimeoutEndsThePlayersMatch()
     {
         using (RawPlayer bob = StartMatch())
         {
@@ -132,7 +132,7 @@ public class NetTests : NetTest
     }
 
     [Fact]
-    public void J27_APlayerWhoLeavesLosesCarsAndPanelAndTheTurnPassesOn()
+    public void APlayerWhoLeavesLosesCarsAndPanelAndTheTurnPassesOn()
     {
         StartServer(3);
         Join("Ann");
@@ -164,7 +164,7 @@ public class NetTests : NetTest
     }
 
     [Fact]
-    public void J27_WhenTheServerGoesAwayTheMatchEndsWithConnectionLost()
+    public void WhenTheServerGoesAwayTheMatchEndsWithConnectionLost()
     {
         using (RawPlayer bob = StartMatch())
         {
@@ -177,7 +177,7 @@ public class NetTests : NetTest
     }
 
     [Fact]
-    public void J28_TheRecordsComeFromTheServerAndTheClientCloses()
+    public void TheRecordsComeFromTheServerAndTheClientCloses()
     {
         using (RawPlayer bob = StartMatch())
         {

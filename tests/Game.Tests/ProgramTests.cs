@@ -7,7 +7,7 @@ using Xunit;
 public class ProgramTests : GameTest
 {
     [Fact]
-    public void J9_QuitStopsTheProgram()
+    public void QuitStopsTheProgram()
     {
         TextReader stdin = Console.In;
         TextWriter stdout = Console.Out;
@@ -28,7 +28,7 @@ public class ProgramTests : GameTest
     }
 
     [Fact]
-    public void J29_TxtAppendsItsRecordLineAndReadsTheFileBack()
+    public void TxtAppendsItsRecordLineAndReadsTheFileBack()
     {
         string cwd = Directory.GetCurrentDirectory();
         Directory.CreateDirectory(dataPath);
