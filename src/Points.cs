@@ -117,7 +117,7 @@ public class Points : MonoBehaviour
 		}
 		if(name != "finishPoints")
 		{
-			GameObject obj = Instantiate(prefabText) as GameObject;
+			GameObject obj = Instantiate(prefabText);
 			obj.transform.SetParent(GameObject.Find("canvas").transform);
 			ChangeTexture(points, obj);
 			obj.transform.localPosition = new Vector2(0, 0);

@@ -20,7 +20,7 @@ public class TimerManager : MonoBehaviour
 	{
 		GlobalData.doAction = false;
 		pause = false;
-		timer = Instantiate(timerPref) as GameObject;
+		timer = Instantiate(timerPref);
 		timer.transform.SetParent(transform);
 		timer.transform.localPosition = new Vector2(0, -6);
 	}
@@ -30,7 +30,7 @@ public class TimerManager : MonoBehaviour
 	{
 		if(timer != null)
 		{
-			Destroy(timer.gameObject);
+			Destroy(timer);
 			timer = null;
 		}
 	}
