@@ -26,7 +26,7 @@ public class AI : MonoBehaviour
 		// Takes the first active piece that has a reachable plane; if none has one, unitChoised
 		// keeps its prior value.
 		foreach (GameObject o in GlobalData.playerActiveUnits[GlobalData.whoseMoveSide]) {
-			if (o.transform.GetComponent<Unit> ()._enablePlane != null) {
+			if (o.GetComponent<Unit> ()._enablePlane != null) {
 				GlobalData.unitChoised = o;
 				Messenger.Broadcast ("UNIT_SELECTED");
 				break;

@@ -30,13 +30,13 @@ public class Actions : MonoBehaviour
 		// Once both dice are zero, both die images are scheduled for removal.
 		if (GlobalData.cubes [0] == GlobalData.cubes [1]) {
 			for (int i = 0; i < 2; i++) {
-				GlobalData.cubeImageToDel [i].transform.GetComponent<CubeImage> ().DelayDestroyImage ();
+				GlobalData.cubeImageToDel [i].GetComponent<CubeImage> ().DelayDestroyImage ();
 			}
 		}
 	}
 	public static void FadeOut (int pos)
 	{
-		GlobalData.cubeImageToDel [pos].transform.GetComponent<CubeImage> ().FadeOutCubesImage ();
+		GlobalData.cubeImageToDel [pos].GetComponent<CubeImage> ().FadeOutCubesImage ();
 	}
 	/// <summary>
 	/// Finds whether any die gives a legal move and marks reachable planes; lost skips clearing the
@@ -182,7 +182,7 @@ public class Actions : MonoBehaviour
 		// Runs for a computer opponent's turn, or online when the timer has expired.
 		if (GlobalData.modeGameAI && GlobalData.whoseMoveName != GlobalData.nick || !GlobalData.modeGameAI && FindObjectOfType<TimerManager> ().timer == null) {
 			GameObject AIplayer = GameObject.Find ("ai");
-			AIplayer.transform.GetComponent<AI> ().AIMove ();
+			AIplayer.GetComponent<AI> ().AIMove ();
 		}
 	}
 	public static void RefreshVariables (bool lost = false)
@@ -319,9 +319,9 @@ public class Actions : MonoBehaviour
 	{
 		Messenger.Broadcast ("CONNECTION_OK");
 		GameObject inputField = GameObject.Find ("InputFieldNet");
-		inputField.gameObject.SetActive (false);
+		inputField.SetActive (false);
 		GameObject inputName = GameObject.Find ("InputNameNet");
-		inputName.gameObject.SetActive (false);
+		inputName.SetActive (false);
 	}
 	public static void StartMatch ()
 	{

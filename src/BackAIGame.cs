@@ -52,7 +52,7 @@ public class BackAIGame : MonoBehaviour {
     }
 
     public void Back() {
-        playWithAI.GetComponent<Button>().interactable = true;
+        playWithAI.interactable = true;
         playNet.gameObject.SetActive(true);
         DelErrorArrow();
         ResetToggle();
@@ -60,10 +60,10 @@ public class BackAIGame : MonoBehaviour {
         _back = true;
         GlobalData.modeGameAI = false;
         inputAI.gameObject.SetActive(true);
-        inputAI.GetComponent<InputField>().text = string.Empty;
+        inputAI.text = string.Empty;
         nick.transform.localPosition = new Vector3(0, 203, 0);
-        nick.GetComponent<Text>().text = "Input Name";
-        nick.GetComponent<Text>().fontSize = 14;
+        nick.text = "Input Name";
+        nick.fontSize = 14;
         // Placeholder nick used when no name has been entered.
         GlobalData.nick = "3???3";
     }
@@ -90,18 +90,18 @@ public class BackAIGame : MonoBehaviour {
     private void DelErrorArrow() {
         GameObject arrow = GameObject.Find("ArrowError(Clone)");
         if (arrow != null) {
-            Destroy(arrow.gameObject);
+            Destroy(arrow);
         }
     }
 
     private void ResetToggle() {
-        toggleE.GetComponent<Toggle>().isOn = true;
-        toggleN.GetComponent<Toggle>().isOn = true;
-        toggleW.GetComponent<Toggle>().isOn = true;
-        imageCont.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
+        toggleE.isOn = true;
+        toggleN.isOn = true;
+        toggleW.isOn = true;
+        imageCont.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
         for (int i = 0; i < imageCont.childCount; i++) {
             Transform child = imageCont.GetChild(i);
-            child.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
+            child.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
             child.GetComponent<RotImage>().SetAlpha(true);
         }
         // Inactive players are reset together with the toggles so the two stay in step.

@@ -23,7 +23,7 @@ public class BackStartRotateImage : MonoBehaviour {
           for (int i = 0; i < rot_cont.transform.childCount; i++) {
               Transform child = rot_cont.transform.GetChild(i);
               // Children turn the other way so the images stay upright.
-              child.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, -rot_cont.transform.eulerAngles.z));
+              child.localRotation = Quaternion.Euler(new Vector3(0, 0, -rot_cont.transform.eulerAngles.z));
               child.GetComponent<RotImage>().ControlImage();
           }
           // Stops after 90 degrees, or when the angle wraps past 0 on the turn that ends at 360.

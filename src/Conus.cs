@@ -64,7 +64,7 @@ public class Conus : MonoBehaviour {
     }
 
     public Vector3 GetNextPathNode () {
-        return path.transform.GetChild(_count).transform.position;
+        return path.transform.GetChild(_count).position;
 	}
     
 }

@@ -104,7 +104,7 @@ public class DropCubes : MonoBehaviour
         {
             for (int i = 0; i < 2; i++)
             {
-                GlobalData.cubeImageToDel[i].transform.GetComponent<CubeImage>().DestroyCubeImage();
+                GlobalData.cubeImageToDel[i].GetComponent<CubeImage>().DestroyCubeImage();
             }
         }
     }

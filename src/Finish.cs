@@ -34,8 +34,8 @@ public class Finish : MonoBehaviour
         int j = 1;
         foreach (MenuPanels el in panels)
         {
-            string[] tmp = { el.GetComponent<MenuPanels>().holderName.text,
-                (int.Parse(el.GetComponent<MenuPanels>().points.text) - GlobalData.numberMoves/4).ToString() };
+            string[] tmp = { el.holderName.text,
+                (int.Parse(el.points.text) - GlobalData.numberMoves/4).ToString() };
             // The keys run from 1 to the number of panels; Add throws if rank already holds those
             // keys from an earlier call.
             GlobalData.rank.Add(j, tmp);

@@ -12,9 +12,9 @@ public class InputName : MonoBehaviour
 	
 	public void NameCompleteAI()
 	{
-		if (inputNameAI.GetComponent<InputField>().text != System.String.Empty)
+		if (inputNameAI.text != System.String.Empty)
 		{
-			GlobalData.nick = inputNameAI.GetComponent<InputField>().text;
+			GlobalData.nick = inputNameAI.text;
 
 			foreach (char key in GlobalData.playersSide.Keys)
 			{
@@ -25,8 +25,8 @@ public class InputName : MonoBehaviour
 					// The label moves to the input field's height before the field is hidden, so
 					// the name appears where it was typed.
 					yourName.transform.position = new Vector2(yourName.transform.position.x, inputNameAI.transform.position.y);
-					yourName.GetComponent<Text>().fontSize = 25;
-					yourName.GetComponent<Text>().text = GlobalData.nick;
+					yourName.fontSize = 25;
+					yourName.text = GlobalData.nick;
 
 					GlobalData.playersSide[key] = GlobalData.nick;
 
@@ -41,9 +41,9 @@ public class InputName : MonoBehaviour
     public void NameCompleteNetwork()
     {
         // An empty name is ignored and no client start is broadcast.
-        if (inputNameNet.GetComponent<InputField>().text != System.String.Empty)
+        if (inputNameNet.text != System.String.Empty)
         {
-            GlobalData.nick = inputNameNet.GetComponent<InputField>().text;
+            GlobalData.nick = inputNameNet.text;
             Messenger.Broadcast("START_CLIENT");
         }
     }

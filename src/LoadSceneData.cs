@@ -57,7 +57,7 @@ public class LoadSceneData : MonoBehaviour
         for (int j = i; j < 3; j++)
         {
             GameObject tmp = GameObject.Find("playerPanel_" + j);
-            Destroy(tmp.gameObject);
+            Destroy(tmp);
         }
      }   
 }

@@ -42,7 +42,7 @@ public class LoadingBar : MonoBehaviour
 			// 0..1; 0.45 shows 50%.
 			var progress = Mathf.Clamp01(operation.progress / .9f);
 
-			percent.GetComponent<Text>().text = ((int)(progress * 100)).ToString() + "%";
+			percent.text = ((int)(progress * 100)).ToString() + "%";
 			bar.size = progress;
 
 			yield return null;

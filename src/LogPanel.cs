@@ -111,12 +111,11 @@ public class LogPanel : MonoBehaviour
 
     private void SetText(string mes)
     {
-        Text tx = text.GetComponent<Text>();
-        tx.text = tx.text + mes + ". ";
+        text.text = text.text + mes + ". ";
     }
 
     private void ResetText()
     {
-        text.GetComponent<Text>().text = string.Empty;
+        text.text = string.Empty;
     }
 }

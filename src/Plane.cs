@@ -410,7 +410,7 @@ public class Plane : MonoBehaviour
 	// Подготовка юнита на перемещение на соответствующую клетку зоны
 	void MoveUnit(GameObject unit)
 	{
-		unit.transform.GetComponent<Unit>()._enablePlane = this.gameObject;
+		unit.GetComponent<Unit>()._enablePlane = this.gameObject;
 		if(_status != "attack")
 		{
 			_status = "enable";

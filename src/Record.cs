@@ -15,18 +15,18 @@ public class Record : MonoBehaviour
 	// Метод установки ранга
 	public void SetRank(string rank)
 	{
-		this.rank.GetComponent<UnityEngine.UI.Text>().text = rank;
+		this.rank.text = rank;
 	}
 
 	// Метод установки имени
 	public void SetName(string nick)
 	{
-		this.nick.GetComponent<UnityEngine.UI.Text>().text = nick;
+		this.nick.text = nick;
 	}
 
 	// Метод установки очков
 	public void SetPoints(int points)
 	{
-		this.points.GetComponent<UnityEngine.UI.Text>().text = points.ToString();
+		this.points.text = points.ToString();
 	}
 }

@@ -16,7 +16,7 @@ public class RotImage : MonoBehaviour
         // gives 's'; a multi-character part throws.
         _side = System.Convert.ToChar(image.name.Split('_')[1]);
         _status = true;
-        temp = image.GetComponent<Image>().color;
+        temp = image.color;
     }
 	
 	public void ControlImage()
@@ -30,20 +30,20 @@ public class RotImage : MonoBehaviour
             if (someToggle.GetComponent<Toggle>().isOn && !_status)
             {
                 temp.a = 1f;
-                image.GetComponent<Image>().color = temp;
+                image.color = temp;
                 _status = true;
             }
             else if (!someToggle.GetComponent<Toggle>().isOn && _status)
             {
                 temp.a = 0;
-                image.GetComponent<Image>().color = temp;
+                image.color = temp;
                 _status = false;
             }
         }
         else
         {
             temp.a = 1f;
-            image.GetComponent<Image>().color = temp;
+            image.color = temp;
             _status = true;
         }
 	}
@@ -61,6 +61,6 @@ public class RotImage : MonoBehaviour
             _status = false;
         }
 
-        image.GetComponent<Image>().color = temp;
+        image.color = temp;
     }
 }

@@ -59,12 +59,12 @@ public class Rules : MonoBehaviour
         if (side)
         {
             Sprite s = Resources.Load<Sprite>("img/rules");
-            rulesImage.GetComponent<Image>().sprite = s;
+            rulesImage.sprite = s;
         }
         else
         {
             Sprite s = Resources.Load<Sprite>("img/closeRules");
-            rulesImage.GetComponent<Image>().sprite = s;
+            rulesImage.sprite = s;
         }
     }
 }

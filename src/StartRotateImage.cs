@@ -36,7 +36,7 @@ public class StartRotateImage : MonoBehaviour
                 Transform other = rot_cont.transform.GetChild(i);
 
                 // Children counter-rotate to stay upright while the container turns.
-                other.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, -rot_cont.transform.eulerAngles.z));
+                other.localRotation = Quaternion.Euler(new Vector3(0, 0, -rot_cont.transform.eulerAngles.z));
                 other.GetComponent<RotImage>().ControlImage();
             }
 

@@ -97,7 +97,7 @@ public class Unit : MonoBehaviour {
             MenuPanels[] panels = FindObjectsOfType<MenuPanels>();
             foreach (MenuPanels obj in panels) {
                 if (obj.side == _side) {
-                    obj.GetComponent<MenuPanels>().SetUnitImageIndicator(gameObject);
+                    obj.SetUnitImageIndicator(gameObject);
                 }
             }
         }

@@ -26,7 +26,7 @@ public class WhoseMoveImg : MonoBehaviour {
 				// Unparenting first resets the transform before it is attached to the panel of the
 				// side whose turn it is.
 				transform.SetParent(null);
-				transform.SetParent(child.transform);
+				transform.SetParent(child);
 				// Places the marker just outside the left edge of the panel container, half its
 				// own width away.
 				transform.localPosition = new Vector2(-tempCont.GetComponent<RectTransform>().rect.width / 2 - GetComponent<RectTransform>().rect.width/2, 0);

@@ -20,7 +20,7 @@ public class WithAIGame : MonoBehaviour
         _start = true;
         playNet.gameObject.SetActive(false);
         // The button is disabled so a second press cannot restart the slide.
-        playWithAI.GetComponent<Button>().interactable = false;
+        playWithAI.interactable = false;
 
         GlobalData.modeGameAI = true;
 

@@ -36,7 +36,7 @@ public class WithNetGame : MonoBehaviour
         _targetPos = _showPos;
 
         AIButton.gameObject.SetActive(false);
-		networkButton.GetComponent<Button>().interactable = false;
+		networkButton.interactable = false;
 		
         _start = true;
 
@@ -53,7 +53,7 @@ public class WithNetGame : MonoBehaviour
 
         inputName.gameObject.SetActive(true);
         // The name field is emptied so a previous nick is not sent again on reconnect.
-        inputName.GetComponent<InputField>().text = string.Empty;
+        inputName.text = string.Empty;
         inputNameTitle.gameObject.SetActive(true);
 
         OperateNetList ol = FindObjectOfType<OperateNetList>();
@@ -103,7 +103,7 @@ public class WithNetGame : MonoBehaviour
 
     public void Back()
     {
-		networkButton.GetComponent<Button>().interactable = true;
+		networkButton.interactable = true;
 		// The placeholder nick is restored first, so InputName can find the player's seat again.
 		GlobalData.nick = "3???3";
 

@@ -133,11 +133,6 @@ namespace UnityEngine
 
         public bool activeSelf { get; private set; } = true;
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public bool activeInHierarchy
         {
             get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
