@@ -98,10 +98,10 @@ public class BackAIGame : MonoBehaviour {
         toggleE.isOn = true;
         toggleN.isOn = true;
         toggleW.isOn = true;
-        imageCont.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
+        imageCont.localRotation = Quaternion.identity;
         for (int i = 0; i < imageCont.childCount; i++) {
             Transform child = imageCont.GetChild(i);
-            child.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
+            child.localRotation = Quaternion.identity;
             child.GetComponent<RotImage>().SetAlpha(true);
         }
         // Inactive players are reset together with the toggles so the two stay in step.

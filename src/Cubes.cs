@@ -82,7 +82,7 @@ public class Cubes : MonoBehaviour
     {
         if (pos != Vector3.one)
         {
-            transform.localRotation = Quaternion.Euler(new Vector3(pos.x, pos.y, pos.z));
+            transform.localRotation = Quaternion.Euler(pos);
         }
         else
         {

@@ -29,12 +29,12 @@ public class CubesManager : MonoBehaviour
 		// x 0.07 and -0.25 give one die on each side of x = 0, which is how Cubes picks the value
 		// index.
 		cube.transform.localPosition = new Vector3(0.07f, 0, 1.67f);
-		cube.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
+		cube.transform.localRotation = Quaternion.identity;
 
 		var cube2 = Instantiate(cubePrefab);
 		cube2.transform.SetParent(gameObject.transform);
         cube2.transform.localPosition = new Vector3(-0.25f, 0, 1.67f);
-		cube2.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
+		cube2.transform.localRotation = Quaternion.identity;
 	}
 
 	// Удаляем кубики с предыдущего хода

@@ -23,13 +23,13 @@ public class FxManager : MonoBehaviour {
 
     public void DoDust (Vector3 pos) {
         GameObject dust = Instantiate (dustPref);
-        dust.transform.position = new Vector3(pos.x, pos.y, pos.z);
+        dust.transform.position = pos;
         dust.GetComponent<FxEffect>().lifeTime = 2f;
     }
 
     public void DoExplosion (Vector3 pos) {
         GameObject explosion = Instantiate (explosionPref);
-        explosion.transform.position = new Vector3(pos.x, pos.y, pos.z);
+        explosion.transform.position = pos;
         explosion.GetComponent<FxEffect>().lifeTime = 2f;
 
         // Smoke lasts 7 s and so outlives the 2 s explosion.
@@ -38,7 +38,7 @@ public class FxManager : MonoBehaviour {
 
     public void DoSmoke  (Vector3 pos) {
         GameObject smoke = Instantiate (smokePref);
-        smoke.transform.position = new Vector3(pos.x, pos.y, pos.z);
+        smoke.transform.position = pos;
         smoke.GetComponent<FxEffect>().lifeTime = 7f;
     }
 }

@@ -48,7 +48,7 @@ public class Options : MonoBehaviour
         }
         else
         {
-            transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
+            transform.localRotation = Quaternion.identity;
             rotate = false;
         }
     }

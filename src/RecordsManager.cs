@@ -39,7 +39,7 @@ public class RecordsManager : MonoBehaviour
     void Start()
     {
         // Starts at zero scale so the first open grows from nothing.
-        transform.localScale = new Vector3(0, 0, 0);
+        transform.localScale = Vector3.zero;
         Hide();
     }
 

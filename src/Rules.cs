@@ -49,7 +49,7 @@ public class Rules : MonoBehaviour
         }
         else
         {
-            rulesImage.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
+            rulesImage.transform.localRotation = Quaternion.identity;
             rotate = false;
         }
     }

@@ -49,7 +49,7 @@ public class SwitchVolume : MonoBehaviour
             }
             else
             {
-                transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
+                transform.localRotation = Quaternion.identity;
                 rotate = false;
             }
 	}

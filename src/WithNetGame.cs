@@ -78,7 +78,7 @@ public class WithNetGame : MonoBehaviour
         {
             // This is the absolute distance; within 30 units the button snaps to the target, since
             // 1500 units per second can overshoot.
-            if (Math.Sqrt(Math.Pow((_targetPos - networkButton.transform.localPosition.x), 2)) > 30)
+            if (Math.Abs(_targetPos - networkButton.transform.localPosition.x) > 30)
             {
                 Move();
             }
