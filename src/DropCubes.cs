@@ -56,7 +56,7 @@ public class DropCubes : MonoBehaviour
         else
         {
             // In a network game the values are only sent; AfterDrop runs when NET_DROP comes back.
-            Actions.SendNetMessage(new string[] { "cubes", _first.ToString(), _second.ToString() });
+            Actions.SendNetMessage("cubes", _first.ToString(), _second.ToString());
         }
     }
 

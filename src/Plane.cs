@@ -136,7 +136,7 @@ public class Plane : MonoBehaviour
 						{
 							Actions.DoAction();
 							Actions.PauseTimer();
-							Actions.SendNetMessage(new string[]{"move"});
+							Actions.SendNetMessage("move");
 						}
 					}
 				}

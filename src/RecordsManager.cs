@@ -98,7 +98,7 @@ public class RecordsManager : MonoBehaviour
             }
             else
             {
-                Actions.SendNetMessage(new string[] { "records", GlobalData.yourPoints.ToString() });
+                Actions.SendNetMessage("records", GlobalData.yourPoints.ToString());
             }
         }
     }

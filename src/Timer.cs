@@ -57,7 +57,7 @@ public class Timer : MonoBehaviour
 			{
 				Actions.EndGame();
 			}
-			Actions.SendNetMessage(new string[]{"timer"});
+			Actions.SendNetMessage("timer");
 		}
 	}
 
