@@ -67,11 +67,11 @@ public class AudioManager : MonoBehaviour
     /// </summary>
     public int idSound;
     private bool daemon = false;
-    private AudioSource audioClip;
+    private AudioSource audioSource;
 
     private void Awake()
     {
-        audioClip = GetComponent<AudioSource>();
+        audioSource = GetComponent<AudioSource>();
         // Read before the increment, so the first instance gets the starting value of countSounds.
         idSound = GlobalData.countSounds;
         GlobalData.countSounds++;
@@ -80,14 +80,14 @@ public class AudioManager : MonoBehaviour
 
     public void DropCubes()
     {
-        audioClip.clip = drop;
-        audioClip.Play();
+        audioSource.clip = drop;
+        audioSource.Play();
     }
 
     public void SmashCar()
     {
-        audioClip.clip = smash;
-        audioClip.Play();
+        audioSource.clip = smash;
+        audioSource.Play();
     }
 
     /// <summary>
@@ -95,30 +95,30 @@ public class AudioManager : MonoBehaviour
     /// </summary>
     public void Bg()
     {
-        audioClip.clip = bg;
+        audioSource.clip = bg;
         daemon = true;
-        audioClip.loop = true;
-        audioClip.Play();
+        audioSource.loop = true;
+        audioSource.Play();
     }
 
     public void StartBg()
     {
-        audioClip.clip = startBg;
+        audioSource.clip = startBg;
         daemon = true;
-        audioClip.loop = true;
-        audioClip.Play();
+        audioSource.loop = true;
+        audioSource.Play();
     }
 
     public void Explosion()
     {
-        audioClip.clip = explosion;
-        audioClip.Play();
+        audioSource.clip = explosion;
+        audioSource.Play();
     }
 
     public void RocketFly()
     {
-        audioClip.clip = rocketFly;
-        audioClip.Play();
+        audioSource.clip = rocketFly;
+        audioSource.Play();
     }
 
     /// <summary>
@@ -128,14 +128,14 @@ public class AudioManager : MonoBehaviour
     {
         switch (side)
         {
-            case 's': audioClip.clip = unitS; break;
-            case 'w': audioClip.clip = unitW; break;
-            case 'n': audioClip.clip = unitN; break;
-            case 'e': audioClip.clip = unitE; break;
+            case 's': audioSource.clip = unitS; break;
+            case 'w': audioSource.clip = unitW; break;
+            case 'n': audioSource.clip = unitN; break;
+            case 'e': audioSource.clip = unitE; break;
             default: break;
         }
-        audioClip.volume = 0.7f;
-        audioClip.Play();
+        audioSource.volume = 0.7f;
+        audioSource.Play();
     }
 
 
@@ -145,60 +145,60 @@ public class AudioManager : MonoBehaviour
     /// </summary>
     public void Alarm()
     {
-        audioClip.clip = alarm;
-        audioClip.loop = true;
-        audioClip.Play();
+        audioSource.clip = alarm;
+        audioSource.loop = true;
+        audioSource.Play();
     }
 
     public void Swing()
     {
-        audioClip.clip = swing;
-        audioClip.Play();
+        audioSource.clip = swing;
+        audioSource.Play();
     }
 
     public void PrisonDoor()
     {
-        audioClip.clip = prisonDoor;
-        audioClip.Play();
+        audioSource.clip = prisonDoor;
+        audioSource.Play();
     }
 
     public void CornerDoor()
     {
-        audioClip.clip = cornerDoor;
-        audioClip.Play();
+        audioSource.clip = cornerDoor;
+        audioSource.Play();
     }
 
     public void GarageDoor()
     {
-        audioClip.clip = garageDoor;
-        audioClip.Play();
+        audioSource.clip = garageDoor;
+        audioSource.Play();
     }
 
     public void Conus()
     {
-        audioClip.clip = conus;
-        audioClip.volume = 0.8f;
-        audioClip.Play();
+        audioSource.clip = conus;
+        audioSource.volume = 0.8f;
+        audioSource.Play();
     }
 
     public void Barrier()
     {
-        audioClip.clip = barrier;
-        audioClip.volume = 0.6f;
-        audioClip.Play();
+        audioSource.clip = barrier;
+        audioSource.volume = 0.6f;
+        audioSource.Play();
     }
 
     public void Applause()
     {
-        audioClip.clip = applause;
+        audioSource.clip = applause;
         daemon = true;
-        audioClip.Play();
+        audioSource.Play();
     }
 
     public void Tires()
     {
-        audioClip.clip = tires;
-        audioClip.Play();
+        audioSource.clip = tires;
+        audioSource.Play();
     }
 
     /// <summary>
@@ -206,45 +206,45 @@ public class AudioManager : MonoBehaviour
     /// </summary>
     public void Points()
     {
-        audioClip.clip = points;
-        audioClip.volume = 1.5f;
-        audioClip.Play();
+        audioSource.clip = points;
+        audioSource.volume = 1.5f;
+        audioSource.Play();
     }
 
     public void Beep()
     {
-        audioClip.clip = beep;
-        audioClip.Play();
+        audioSource.clip = beep;
+        audioSource.Play();
     }
 
     public void Kick()
     {
-        audioClip.clip = kick;
-        audioClip.Play();
+        audioSource.clip = kick;
+        audioSource.Play();
     }
 
     public void ClickBack()
     {
-        audioClip.clip = click;
-        audioClip.pitch = 1.3f;
-        audioClip.volume = 0.5f;
-        audioClip.Play();
+        audioSource.clip = click;
+        audioSource.pitch = 1.3f;
+        audioSource.volume = 0.5f;
+        audioSource.Play();
     }
 
     public void ClickArrow()
     {
-        audioClip.clip = click;
-        audioClip.pitch = 0.5f;
-        audioClip.volume = 0.5f;
-        audioClip.Play();
+        audioSource.clip = click;
+        audioSource.pitch = 0.5f;
+        audioSource.volume = 0.5f;
+        audioSource.Play();
     }
 
     public void ClickToggle()
     {
-        audioClip.clip = click;
-        audioClip.pitch = 1f;
-        audioClip.volume = 0.5f;
-        audioClip.Play();
+        audioSource.clip = click;
+        audioSource.pitch = 1f;
+        audioSource.volume = 0.5f;
+        audioSource.Play();
     }
 
     /// <summary>
@@ -252,9 +252,9 @@ public class AudioManager : MonoBehaviour
     /// </summary>
     public void Stop()
     {
-        if (audioClip.isPlaying)
+        if (audioSource.isPlaying)
         {
-            audioClip.Stop();
+            audioSource.Stop();
             Destroy(gameObject);
         }
     }

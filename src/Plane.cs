@@ -225,13 +225,13 @@ public class Plane : MonoBehaviour
 	int From(GameObject unit)
 	{
 		int from = RotateField(unit.GetComponent<Unit>()._onPlane);
-		if(from == 49 && !unit.GetComponent<Unit>()._rod)
+		if(from == 49 && !unit.GetComponent<Unit>()._homeward)
 		{
 			from = 1;
 		}
-		if(from >= 43 && !unit.GetComponent<Unit>()._rod)
+		if(from >= 43 && !unit.GetComponent<Unit>()._homeward)
 		{
-			unit.GetComponent<Unit>()._rod = true;
+			unit.GetComponent<Unit>()._homeward = true;
 		}
 		return from;
 	}
@@ -292,7 +292,7 @@ public class Plane : MonoBehaviour
 		{
 			return false;
 		}
-		if(!unit.GetComponent<Unit>()._rod)
+		if(!unit.GetComponent<Unit>()._homeward)
 		{
 			if(_role == 'h')
 			{

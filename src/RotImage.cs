@@ -8,7 +8,7 @@ public class RotImage : MonoBehaviour
     public bool _status { get; set; }
     public char _side { get; set; }
 
-    private Color temp;
+    private Color color;
 
     private void Start()
 	{
@@ -16,7 +16,7 @@ public class RotImage : MonoBehaviour
         // gives 's'; a multi-character part throws.
         _side = System.Convert.ToChar(image.name.Split('_')[1]);
         _status = true;
-        temp = image.color;
+        color = image.color;
     }
 	
 	public void ControlImage()
@@ -29,21 +29,21 @@ public class RotImage : MonoBehaviour
             // _status avoids rewriting the colour when the toggle state has not changed.
             if (someToggle.GetComponent<Toggle>().isOn && !_status)
             {
-                temp.a = 1f;
-                image.color = temp;
+                color.a = 1f;
+                image.color = color;
                 _status = true;
             }
             else if (!someToggle.GetComponent<Toggle>().isOn && _status)
             {
-                temp.a = 0;
-                image.color = temp;
+                color.a = 0;
+                image.color = color;
                 _status = false;
             }
         }
         else
         {
-            temp.a = 1f;
-            image.color = temp;
+            color.a = 1f;
+            image.color = color;
             _status = true;
         }
 	}
@@ -52,15 +52,15 @@ public class RotImage : MonoBehaviour
     {
         if (on)
         {
-            temp.a = 1f;
+            color.a = 1f;
             _status = true;
         }
         else
         {
-            temp.a = 0;
+            color.a = 0;
             _status = false;
         }
 
-        image.color = temp;
+        image.color = color;
     }
 }

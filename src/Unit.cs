@@ -51,9 +51,9 @@ public class Unit : MonoBehaviour {
     public string _nick { get; set; }
 
     /// <summary>
-    ///     <para>Unit state, if is the rod.</para>
+    ///     <para>Unit state, true once it has come round to its own side's last planes (43 on) and heads for home.</para>
     /// </summary>
-    public bool _rod { get; set; }
+    public bool _homeward { get; set; }
 
     /// <summary>
     ///     <para>Disabling the current platform of encountering.</para>
@@ -78,7 +78,7 @@ public class Unit : MonoBehaviour {
         catch (System.Exception) {
             Destroy(gameObject);
         }
-        _rod = false;
+        _homeward = false;
         _status = "wait";
         _enablePlane = null;
         // Each unit takes the current shared counter and lowers it, so ids stay unique as long as
@@ -188,7 +188,7 @@ public class Unit : MonoBehaviour {
         // Planes 5/17/29/41 push at most two units and 6/18/30/42 only one, which keeps pushes
         // from running past the end of each zone strip.
         int countRadiusPlanes = 3; //default size zone around near block 
-        int counterDish = 0;
+        int unitsToPush = 0;
 
         if (_enablePlane.GetComponent<Plane>()._number == 5 || _enablePlane.GetComponent<Plane>()._number == 17 ||
             _enablePlane.GetComponent<Plane>()._number == 29 || _enablePlane.GetComponent<Plane>()._number == 41) {
@@ -208,20 +208,20 @@ public class Unit : MonoBehaviour {
                 if (i == 0) return;
                 break;
             }
-            counterDish += 1;
+            unitsToPush += 1;
             if (countRadiusPlanes == 1 || countRadiusPlanes == 2)
                 sound.Play("kick",' ');
         }
         // Pushes from the farthest unit back to the nearest so each one moves into a plane already
-        // cleared. For example, counterDish 2 on plane 4 moves z_5 to z_6 first, then z_4 to z_5.
-        for (; counterDish - 1 >= 0; counterDish--) {
-            planeForCheck = GameObject.Find("z_" + (_enablePlane.GetComponent<Plane>()._number + (counterDish - 1)));
+        // cleared. For example, unitsToPush 2 on plane 4 moves z_5 to z_6 first, then z_4 to z_5.
+        for (; unitsToPush - 1 >= 0; unitsToPush--) {
+            planeForCheck = GameObject.Find("z_" + (_enablePlane.GetComponent<Plane>()._number + (unitsToPush - 1)));
             // A unit on a strip's last plane leaves the zone through the "p_" plane with the same
             // number and goes back to normal status.
             if ((planeForCheck.GetComponent<Plane>()._number == 6 || planeForCheck.GetComponent<Plane>()._number == 18 ||
                 planeForCheck.GetComponent<Plane>()._number == 30 || planeForCheck.GetComponent<Plane>()._number == 42) &&
                 planeForCheck.GetComponent<Plane>()._unitOn != null) {
-                oldPlane = GameObject.Find("p_" + (_enablePlane.GetComponent<Plane>()._number + (counterDish - 1)));
+                oldPlane = GameObject.Find("p_" + (_enablePlane.GetComponent<Plane>()._number + (unitsToPush - 1)));
                 planeForCheck.GetComponent<Plane>()._unitOn.GetComponent<Unit>()._status = "go";
                 planeForCheck.GetComponent<Plane>()._unitOn.GetComponent<Unit>().ChangeTexture('a');
                 oldPlane.GetComponent<Plane>().PushFromZona();
@@ -229,7 +229,7 @@ public class Unit : MonoBehaviour {
                 planeForCheck.GetComponent<Plane>()._unitOn.GetComponent<Unit>().gateOpen = true;
             }
             else {
-                oldPlane = GameObject.Find("z_" + (_enablePlane.GetComponent<Plane>()._number + counterDish));
+                oldPlane = GameObject.Find("z_" + (_enablePlane.GetComponent<Plane>()._number + unitsToPush));
             }
 
             planeForCheck.GetComponent<Plane>()._unitOn.GetComponent<Unit>()._enablePlane = oldPlane;
@@ -263,8 +263,8 @@ public class Unit : MonoBehaviour {
             barrierOpen.Add((_enablePlane.GetComponent<Plane>()._number + 8));
             barrierOpen.Add((_enablePlane.GetComponent<Plane>()._number));
             Actions.BarrierOpen(barrierOpen);
-            if (_rod) {
-                _rod = false;
+            if (_homeward) {
+                _homeward = false;
             }
             _jump = true;
             UnitLookRotation(path);
@@ -402,7 +402,7 @@ public class Unit : MonoBehaviour {
         // gives slot "1".
         tag = (4 - (GlobalData.playerActiveUnits[_side].Count + GlobalData.atHome[_side])).ToString();
         _onPlane = null;
-        _rod = false;
+        _homeward = false;
         path = null;
         // The unit snaps to the garage first and then drives to its numbered slot "side_tag".
         _enablePlane = GameObject.Find("garage_" + _side);
@@ -540,7 +540,7 @@ public class Unit : MonoBehaviour {
         }
         else {
             // A rod unit on the current side's centre plane turns to face the field instead.
-            if (_rod && _enablePlane.GetComponent<Plane>()._number == GlobalData.centrPlane[GlobalData.whoseMoveSide]) {
+            if (_homeward && _enablePlane.GetComponent<Plane>()._number == GlobalData.centrPlane[GlobalData.whoseMoveSide]) {
                 UnitLookRotation(GameObject.Find("field"));
             }
             else {
