@@ -116,7 +116,7 @@ public class CameraFly : MonoBehaviour {
     }
 
     private void BaseLookPos (char toSide) {
-        // Side points are found by name, e.g. side 'a' looks up "camera_point_a".
+        // Side points are found by name, e.g. side 's' looks up "camera_point_s".
         _targetCamera = GameObject.Find("camera_point_" + toSide);
         _fly = true;
         _start = false;

@@ -67,18 +67,18 @@ public class GlobalData: MonoBehaviour
 	public static bool finish;
 	public static int yourPoints;
 	/// <summary>
-	/// true on the last change of turn.
+	/// true when the player's points put them in the top ten records.
 	/// </summary>
-	public static bool in10; // true посленяя перемена хода
+	public static bool in10;
 	public static int countSounds; // колличества звука
 	public static bool doAction;
 	public static bool click;
     public static int inactive;// ограничение бездействия
     public static bool volume = true; // звук в основном меню
     public static bool beganMatch; // начали матч
-    public static bool left; // перешли по ссылке сайта
-    public static bool right; // слеедующее окно рекордов
-    public static bool lost; // проигрались в 0
+    public static bool left; // the camera turns left
+    public static bool right; // the camera turns right
+    public static bool lost; // the connection to the server is lost
 	public static Dictionary<char, string> playersSide;
 	public static Dictionary<char, int> atHome;
 	public static Dictionary<char, List<GameObject>> playerActiveUnits;

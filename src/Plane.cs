@@ -13,9 +13,9 @@ public class Plane : MonoBehaviour
 	public char _role { get; set;}
 	// Угловая клетка
 	public bool _corner { get; set;}
-	// Jump forward ninek
+	// Jump forward plane
 	public bool _jumpForward { get; set;}
-	// Jump backward ninek
+	// Jump backward plane
 	public bool _jumpBackward { get; set;}
 	// Зона (лучник)
 	public bool _zona { get; set;}

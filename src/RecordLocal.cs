@@ -8,7 +8,7 @@ public class RecordLocal
 	private Node node;
 	// Сериализатор
 	private BinaryFormatter formatter;
-	// Последний ли раз игрок в десятке
+	// Row of the player in the table; 10 when outside the top ten
 	public int position = 10;
 	// Массив записей
 	private Node[] records;

@@ -31,7 +31,7 @@ public class Unit : MonoBehaviour {
     public GameObject _onPlane { get; set; }
 
     /// <summary>
-    ///     <para>Unit sign.</para>
+    ///     <para>Unit side.</para>
     /// </summary>
     public char _side { get; set; }
 
@@ -56,7 +56,7 @@ public class Unit : MonoBehaviour {
     public bool _homeward { get; set; }
 
     /// <summary>
-    ///     <para>Disabling the current platform of encountering.</para>
+    ///     <para>The platform the unit can move to with the current die; null when it has none.</para>
     /// </summary>
     public GameObject _enablePlane { get; set; }
 

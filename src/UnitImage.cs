@@ -34,7 +34,7 @@ public class UnitImage : MonoBehaviour {
     /// <summary>
     ///     <para>Changing indicator status moves.</para>
     /// </summary>
-    /// <param name="side">Indicator sign.</param>
+    /// <param name="side">Indicator side.</param>
     /// <param name="status">Indicator status.</param>
     public void ChangeTexture(char side, char status) {
         Sprite texture;
