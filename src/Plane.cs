@@ -29,8 +29,8 @@ public class Plane : MonoBehaviour
 	{
 		sound = FindObjectOfType<MySounds>();
 		_status = "disable";
-		_number = int.Parse(name.Split(new char[]{'_'})[1]);
-		_role = char.Parse(name.Split(new char[]{'_'})[0]);
+		_number = int.Parse(name.Split('_')[1]);
+		_role = char.Parse(name.Split('_')[0]);
 		_corner = false;
 		_jumpForward = false;
 		_jumpBackward = false;
