@@ -191,9 +191,8 @@ public class MatchTests : SceneTest
         Host.Execute("click btnUnitImg_4");
         Assert.NotNull(GameObject.Find("rocket(Clone)"));
         Assert.Null(GameObject.Find("hammer(Clone)"));
-        string marked = Host.Look().Split('\n').Single(line => line.StartsWith("marked: ")).Trim();
-        Assert.Equal("marked: p_14", marked);
-        Assert.Equal(string.Empty, Host.Execute("click " + marked.Substring("marked: ".Length)));
+        Assert.Equal("p_14", Marked());
+        Assert.Equal(string.Empty, Host.Execute("click " + Marked()));
         Wait(2.6f);
         Assert.NotNull(GameObject.Find("explosion(Clone)"));
         Assert.NotNull(GameObject.Find("smoke(Clone)"));
@@ -358,7 +357,7 @@ public class MatchTests : SceneTest
         {
             Wait(0.05f);
         }
-        string marked = Host.Look().Split('\n').Single(line => line.StartsWith("marked: ")).Trim().Substring("marked: ".Length);
+        string marked = Marked();
         Assert.Equal("AI Erema", GlobalData.whoseMoveName);
         Host.Execute("click " + marked);
         Assert.Equal(At("p_20"), car.transform.position);

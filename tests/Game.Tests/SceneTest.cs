@@ -112,6 +112,12 @@ public abstract class SceneTest : GameTest
         return Object.FindObjectsOfType<AudioSource>().Select(a => a.clip.name).ToArray();
     }
 
+    /// <summary>The plane that look says is marked for the chosen car.</summary>
+    protected static string Marked()
+    {
+        return Host.Look().Split('\n').Single(line => line.StartsWith("marked: ")).Trim().Substring("marked: ".Length);
+    }
+
     protected static int PointsOf(string panel)
     {
         return int.Parse(Find<MenuPanels>(panel).points.text);
